@@ -1,0 +1,17 @@
+using UnityEngine;
+
+public class Level_041_manager : Level
+{
+    public void OnTrueAnswerClick()
+    {
+        mainLevelManager.LevelFinished(false, ShowAnswerReason());
+    }
+
+    /// <summary>
+    /// Shows the error marker at the wrong option's local position.
+    /// </summary>
+    public void OnWrongOptionClick(Transform trans)
+    {
+        mainLevelManager.Show_error(trans.localPosition);
+    }
+}
