@@ -26,6 +26,7 @@ public class MainLevelManager : MonoBehaviour
     public bool allLevelsOpen;
     AnalyticsManager analyticsManager;
     FreeCoinManager freeCoinManager;
+    Coroutine errorDisplay;
 
     [HideInInspector]
     public GameObject[] levelPrefabs;
@@ -141,7 +142,7 @@ public class MainLevelManager : MonoBehaviour
         }
     }
 
-    public void LevelFinished(bool loadNextLevel, IEnumerator reasonTask)
+    public void LevelFinished(bool loadNextLevel = true, IEnumerator reasonTask = null)
     {
         freeCoinManager.inGameFreeCoin.SetActive(false);
         clueButton.SetActive(false);
@@ -293,12 +294,32 @@ public class MainLevelManager : MonoBehaviour
         errorObject.transform.Translate(new Vector2(pos.x - errorObject.transform.position.x,
                                                     pos.y - errorObject.transform.position.y));
         errorObject.SetActive(true);
-        audioManager.PlaySound(audioManager.errorSFX);
+        // A new error restarts the display, so its callbacks run once, after its own sound.
+        if (errorDisplay != null) {
+            StopCoroutine(errorDisplay);
+        }
+        errorDisplay = StartCoroutine(HideError());
         levelsShakeAnimator.SetTrigger("shake");
         // Passes true when this error used the last heart.
         clueAndSolutionManager.PlayerHadError(lifeManager.GetHearts() == 0);
         analyticsManager.ResourcesStatus(false, ResourceCurrency.heart, 1, ResourceType.error,
                                             "wrongAnswer");
         analyticsManager.WrongAnswer(levels[current_level].levelNumber);
+    }
+
+    IEnumerator HideError()
+    {
+        // Wait for the error sound to end if it played, otherwise wait a fixed second.
+        if (audioManager.PlaySound(audioManager.errorSFX)) {
+            yield return new WaitUntil(() => !audioManager.errorSFX.isPlaying);
+        }
+        else {
+            yield return new WaitForSeconds(1f);
+        }
+        errorObject.SetActive(false);
+        if (errorFinishedTask != null) {
+            StartCoroutine(errorFinishedTask);
+        }
+        errorFinishedAction?.Invoke();
     }
 }

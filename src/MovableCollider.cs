@@ -235,7 +235,7 @@ public class MovableCollider : MonoBehaviour
     /// Runs on every release after a touch on this object, whether it moved or not, and undoes each
     /// OnFirstMove step using the values saved at Start.
     /// </summary>
-    public virtual void OnMoveCancelled(Vector2 touchPos)
+    public virtual void OnMoveCancelled(Vector2 touchPos = default)
     {
         if(changeOrderLayer)
             GetComponent<SpriteRenderer>().sortingOrder = orderLayer;

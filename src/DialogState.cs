@@ -1,0 +1,1 @@
+public enum DialogState { None, Exit, AboutUs, FreeCoin, NoLife, Guide, Vote }

@@ -1,0 +1,1 @@
+public enum MenuState { INITIAL_MENU, Main, levelSelection, Levels }

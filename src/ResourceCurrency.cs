@@ -1,0 +1,1 @@
+public enum ResourceCurrency { coin, heart, spin }

@@ -1,0 +1,1 @@
+public enum ResourceType { gift, watchAd, recover_hearts, error }

@@ -1,0 +1,114 @@
+// Stand-in for the Unity engine's UI (UnityEngine.UI, UnityEngine.EventSystems, UnityEngine.Events)
+// and SceneManagement: widgets that hold their values. Nothing is drawn. A ScrollRect follows a
+// drag that starts on it, as Unity's does; the host sends the EventSystems pointer handlers.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine.Events
+{
+    public delegate void UnityAction();
+
+    public class UnityEvent
+    {
+        readonly List<UnityAction> listeners = new List<UnityAction>();
+        public void AddListener(UnityAction call) => listeners.Add(call);
+        public void Invoke() { foreach (UnityAction a in listeners.ToArray()) a(); }
+    }
+}
+
+namespace UnityEngine.EventSystems
+{
+    public class UIBehaviour : MonoBehaviour { }
+    public class PointerEventData { public Vector2 position; }
+    public interface IEventSystemHandler { }
+    public interface IPointerDownHandler : IEventSystemHandler { void OnPointerDown(PointerEventData eventData); }
+    public interface IPointerUpHandler : IEventSystemHandler { void OnPointerUp(PointerEventData eventData); }
+    public interface IPointerEnterHandler : IEventSystemHandler { void OnPointerEnter(PointerEventData eventData); }
+    public interface IPointerExitHandler : IEventSystemHandler { void OnPointerExit(PointerEventData eventData); }
+}
+
+namespace UnityEngine.SceneManagement
+{
+    public static class SceneManager { }
+}
+
+namespace UnityEngine.UI
+{
+    using UnityEngine.EventSystems;
+
+    public class Graphic : UIBehaviour
+    {
+        public Color color = Color.white;
+    }
+
+    public class MaskableGraphic : Graphic { }
+
+    public class Image : MaskableGraphic
+    {
+        public Sprite sprite;
+        public float fillAmount = 1;
+    }
+
+    public class Text : MaskableGraphic
+    {
+        public string text = "";
+    }
+
+    public class Selectable : UIBehaviour
+    {
+        public bool interactable = true;
+    }
+
+    public class Button : Selectable
+    {
+        public Events.UnityEvent onClick = new Events.UnityEvent();
+    }
+
+    public class Slider : Selectable
+    {
+        public float value;
+    }
+
+    public class InputField : Selectable
+    {
+        public string text = "";
+    }
+
+    public class Dropdown : Selectable
+    {
+        public int value;
+    }
+
+    public class ScrollRect : UIBehaviour
+    {
+        /// <summary>The scrolled content; its width beyond this view's width is the scroll range.</summary>
+        public RectTransform content;
+        public float horizontalNormalizedPosition;
+        [NonSerialized] bool dragging;
+        [NonSerialized] float lastX;
+
+        /// <summary>
+        /// Host part: a press on this object's collider or rect starts a drag that moves the
+        /// position; the content is placed by the position (0: its left edge at the view's).
+        /// </summary>
+        internal void Drag(Vector2 p, List<Collider2D> hits)
+        {
+            var view = (RectTransform)transform;
+            float range = content ? content.rect.width - view.rect.width : 0;
+            if (Input.GetMouseButtonDown(0))
+            {
+                Collider2D own = GetComponent<Collider2D>();
+                dragging = own ? hits.Contains(own) : view.rect.Contains(view.InverseTransformPoint(p));
+                lastX = p.x;
+            }
+            else if (dragging && Input.GetMouseButton(0))
+            {
+                if (range > 0) horizontalNormalizedPosition -= (p.x - lastX) / range;
+                lastX = p.x;
+            }
+            if (Input.GetMouseButtonUp(0)) dragging = false;
+            if (content)
+                content.localPosition = new Vector3(view.rect.x - horizontalNormalizedPosition * range - content.rect.x, content.localPosition.y, content.localPosition.z);
+        }
+    }
+}
