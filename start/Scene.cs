@@ -23,11 +23,12 @@ public static partial class Scene
 
     /// <summary>Per level class, what its play needs beyond blank placeholders (positions, limits, tags).</summary>
     static readonly Dictionary<string, Action<Level>> Setups = new Dictionary<string, Action<Level>>();
-    static Scene() { SetupsA(); SetupsB(); SetupsC(); SetupsD(); }
-    static partial void SetupsA();
-    static partial void SetupsB();
-    static partial void SetupsC();
-    static partial void SetupsD();
+    static Scene() { Setups10(); Setups11(); Setups12(); Setups13(); Setups14(); }
+    static partial void Setups10();
+    static partial void Setups11();
+    static partial void Setups12();
+    static partial void Setups13();
+    static partial void Setups14();
 
     /// <summary>The active object of that name (a copy's "(Clone)" left out), the newest first.</summary>
     public static GameObject Find(string name) =>

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-public class SmokeTests : Play
+public class Levels10Tests : Play
 {
     [Fact]
     public void Level006()

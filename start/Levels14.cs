@@ -1,0 +1,10 @@
+// What the levels of issue 14 need in the scene beyond blank placeholders: positions, colliders,
+// limits and tags that their play depends on.
+using UnityEngine;
+
+public static partial class Scene
+{
+    static partial void Setups14()
+    {
+    }
+}
