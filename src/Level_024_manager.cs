@@ -36,9 +36,10 @@ public class Level_024_manager : Level
 
         timePassed = timePassed + Time.deltaTime;
 
-        // Past 30 seconds the level fails and restarts.
+        // Past 30 seconds the level fails and restarts; the timer restarts now, so it errs once.
         if (timePassed > 30)
         {
+            timePassed = 0f;
             mainLevelManager.Show_error(timerCircle.transform.localPosition, ResetLevel());
 
         }

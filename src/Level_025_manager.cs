@@ -30,6 +30,7 @@ public class Level_025_manager : Level
         {
             thereIsNot4.SetActive(true);
             mainLevelManager.Show_error(Vector2.zero);
+            return;
         }
         else if(!isBirdsMoved && answer > 4)
         {
