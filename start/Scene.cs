@@ -34,6 +34,9 @@ public static partial class Scene
     public static GameObject Find(string name) =>
         Host.Objects.Where(g => g.activeInHierarchy && g.name.Replace("(Clone)", "") == name).LastOrDefault();
 
+    /// <summary>Script fields a scene leaves empty ("Class.field"): state the script sets in play, which the fill leaves null.</summary>
+    static readonly HashSet<string> Unset = new HashSet<string>();
+
     static readonly Dictionary<Type, Component> shared = new Dictionary<Type, Component>();
 
     /// <summary>Dalreza levels take numbers that no other level has (001-005 are free).</summary>
@@ -234,6 +237,7 @@ public static partial class Scene
                 if (c.GetType().Assembly != typeof(Level).Assembly) continue;
                 foreach (FieldInfo f in Fields(c.GetType()))
                 {
+                    if (Unset.Contains(f.DeclaringType.Name + "." + f.Name)) continue;
                     Type ft = f.FieldType;
                     if (ft.IsArray && typeof(Object).IsAssignableFrom(ft.GetElementType()))
                     {
