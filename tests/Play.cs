@@ -11,14 +11,22 @@ using Xunit;
 
 public abstract class Play : IDisposable
 {
-    protected static readonly string Saves = Path.Combine(Path.GetTempPath(), "puzzle-game-tests");
+    protected static readonly string Saves = Path.Combine(Path.GetTempPath(), "puzzle-game-tests-" + System.Environment.ProcessId);
 
     protected Play() => Start();
 
     /// <summary>Builds the scene and runs its first frame; a fresh install unless keepSaves.</summary>
     protected static void Start(bool android = false, bool keepSaves = false)
     {
-        if (!keepSaves && Directory.Exists(Saves)) Directory.Delete(Saves, true);
+        if (!keepSaves)
+        {
+            if (Directory.Exists(Saves)) Directory.Delete(Saves, true);
+            PlayerPrefs.DeleteAll();
+            Unity.Notifications.Android.AndroidNotificationCenter.HostReset();
+        }
+        TapsellPlusSDK.TapsellPlus.HostReset();
+        Tapligh.Reward.HostReset();
+        TaplighNative.Native.HostReset();
         Host.Echo = false;
         Scene.Build(Saves, android);
         Host.Frame();

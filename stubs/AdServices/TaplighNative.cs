@@ -78,7 +78,7 @@ namespace TaplighNative
                 }
                 var content = new NativeAdContent
                 {
-                    token = "native" + ++lastToken, title = "Ad title", description = "Ad description", icon = new Sprite()
+                    token = "native" + ++lastToken, title = "Ad title", description = "Ad description", icon = new Sprite("ad icon")
                 };
                 OnAdLoadedListener?.Invoke(new TaplighNativeAd { nAd = content }, unit);
             });

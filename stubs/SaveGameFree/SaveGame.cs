@@ -22,6 +22,8 @@ namespace BayatGames.SaveGameFree
 
         static string PathOf(string identifier)
         {
+            if (string.IsNullOrEmpty(Application.persistentDataPath))
+                throw new InvalidOperationException("SaveGame: Application.persistentDataPath is not set");
             return Path.Combine(Application.persistentDataPath, identifier);
         }
 

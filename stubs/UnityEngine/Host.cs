@@ -33,14 +33,14 @@ namespace UnityEngine
         internal static int loading;
         static int created;
 
-        /// <summary>Empties the scene and restores the clock, input and settings to their defaults.</summary>
+        /// <summary>Empties the scene and restores the clock, input and settings to their defaults (PlayerPrefs stay, as on a phone).</summary>
         public static void Reset()
         {
             objects.Clear(); behaviours.Clear(); colliders.Clear(); destroyQueue.Clear(); nextFrame.Clear();
             contacts.Clear(); Coroutines.Clear(); Log.Clear(); Errors.Clear();
             hovered = pressed = null; pointerHovered = pointerPressed = null;
             loading = 0; QuitRequested = false; SdkInt = 30;
-            Time.Reset(); Input.Reset(); PlayerPrefs.DeleteAll(); Random.InitState(1);
+            Time.Reset(); Input.Reset(); Random.InitState(1);
             Application.Reset();
         }
 
