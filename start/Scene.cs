@@ -23,6 +23,8 @@ public static partial class Scene
 
     /// <summary>Per level class, what its play needs beyond blank placeholders (positions, limits, tags).</summary>
     static readonly Dictionary<string, Action<Level>> Setups = new Dictionary<string, Action<Level>>();
+    /// <summary>Fields ("Class.field") that a scene leaves None: the game sets them in play (a drop target a trigger records).</summary>
+    static readonly HashSet<string> Unset = new HashSet<string>();
     static Scene() { Setups10(); Setups11(); Setups12(); Setups13(); Setups14(); }
     static partial void Setups10();
     static partial void Setups11();
@@ -234,6 +236,7 @@ public static partial class Scene
                 if (c.GetType().Assembly != typeof(Level).Assembly) continue;
                 foreach (FieldInfo f in Fields(c.GetType()))
                 {
+                    if (Unset.Contains(c.GetType().Name + "." + f.Name)) continue;
                     Type ft = f.FieldType;
                     if (ft.IsArray && typeof(Object).IsAssignableFrom(ft.GetElementType()))
                     {
