@@ -23,6 +23,8 @@ public static partial class Scene
 
     /// <summary>Per level class, what its play needs beyond blank placeholders (positions, limits, tags).</summary>
     static readonly Dictionary<string, Action<Level>> Setups = new Dictionary<string, Action<Level>>();
+    /// <summary>Fields ("Class.field") that a scene leaves empty: the game sets them in play (a drop target a trigger records).</summary>
+    static readonly HashSet<string> Unset = new HashSet<string>();
     static Scene() { Setups10(); Setups11(); Setups12(); Setups13(); Setups14(); }
     static partial void Setups10();
     static partial void Setups11();
@@ -33,9 +35,6 @@ public static partial class Scene
     /// <summary>The active object of that name (a copy's "(Clone)" left out), the newest first.</summary>
     public static GameObject Find(string name) =>
         Host.Objects.Where(g => g.activeInHierarchy && g.name.Replace("(Clone)", "") == name).LastOrDefault();
-
-    /// <summary>Script fields a scene leaves empty ("Class.field"): state the script sets in play, which the fill leaves null.</summary>
-    static readonly HashSet<string> Unset = new HashSet<string>();
 
     static readonly Dictionary<Type, Component> shared = new Dictionary<Type, Component>();
 
@@ -237,7 +236,7 @@ public static partial class Scene
                 if (c.GetType().Assembly != typeof(Level).Assembly) continue;
                 foreach (FieldInfo f in Fields(c.GetType()))
                 {
-                    if (Unset.Contains(f.DeclaringType.Name + "." + f.Name)) continue;
+                    if (Unset.Contains(c.GetType().Name + "." + f.Name)) continue;
                     Type ft = f.FieldType;
                     if (ft.IsArray && typeof(Object).IsAssignableFrom(ft.GetElementType()))
                     {
