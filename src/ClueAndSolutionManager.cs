@@ -43,6 +43,11 @@ public class ClueAndSolutionManager : MonoBehaviour
 
         levelClues[level].SetActive(clueBought);
         levelSolutions[level].SetActive(solutionBought);
+
+        // The pause dialog's guide button only hides the dialog: the guide shows over the level,
+        // which goes on.
+        Time.timeScale = 1;
+        mainLevelManager.levels[level].ContinueLevel();
     }
 
     public void LevelStarted()

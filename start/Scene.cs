@@ -88,6 +88,8 @@ public static partial class Scene
         hud.tag = "coin_number";
         GetShared<CoinManager>().txtCoinNumber = hud.GetComponent<RTLTMPro.RTLTextMeshPro>();
         GetShared<SelletixAndroidHelper>().packageName = "com.example.puzzle";
+        var ads = GetShared<AdManager>();
+        ads.TAPSELL_Rewarded_ZONE_ID = "rewarded"; ads.TAPSELL_Interstitial_ZONE_ID = "interstitial"; ads.TAPSELL_Standard_Banner_ZONE_ID = "banner";
 
         Selector = BuildCarousel(Managers);
         shared[typeof(LevelSelectorManager)] = Selector;
