@@ -11,7 +11,7 @@ using Xunit;
 
 public abstract class Play : IDisposable
 {
-    protected static readonly string Saves = Path.Combine(Path.GetTempPath(), "puzzle-game-tests");
+    protected static readonly string Saves = Path.Combine(Path.GetTempPath(), "puzzle-game-tests-" + Environment.ProcessId);
 
     protected Play() => Start();
 
