@@ -84,7 +84,9 @@ public static partial class Scene
         Menu.encodePassword = "save";
         Main.levelsContainer = Menu.levelsContainer = Child(Managers, "levelsContainer");
         Main.deleteSaves = Main.allLevelsOpen = false;
-        var hud = Child(Managers, "coinNumber", ui: typeof(RTLTMPro.RTLTextMeshPro));
+        // The coin count at the top of the screen; level 013 takes a press on it as a number.
+        var hud = Child(Managers, "coinNumber", new Vector2(3, 7), typeof(RTLTMPro.RTLTextMeshPro));
+        Box(hud, 2, 1);
         hud.tag = "coin_number";
         GetShared<CoinManager>().txtCoinNumber = hud.GetComponent<RTLTMPro.RTLTextMeshPro>();
         GetShared<SelletixAndroidHelper>().packageName = "com.example.puzzle";

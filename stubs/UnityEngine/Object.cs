@@ -190,7 +190,10 @@ namespace UnityEngine
         public Vector3 TransformPoint(Vector3 p) => Vector3.From(N.Vector3.Transform(p.N, WorldMatrix));
         public Vector3 InverseTransformPoint(Vector3 p)
         {
-            N.Matrix4x4.Invert(WorldMatrix, out N.Matrix4x4 inv);
+            // A scale of z 0 (a 2D object given a Vector2 scale) leaves no inverse; x and y still map, as in Unity.
+            N.Matrix4x4 m = WorldMatrix;
+            if (m.M33 == 0) m.M33 = 1;
+            N.Matrix4x4.Invert(m, out N.Matrix4x4 inv);
             return Vector3.From(N.Vector3.Transform(p.N, inv));
         }
         public Vector3 TransformDirection(Vector3 d) => Vector3.From(N.Vector3.TransformNormal(d.N, WorldRotation));
