@@ -200,7 +200,7 @@ public class Dalreza_Level_004_manager : Level
         guideDialog.SetActive(false);
         mainLevelManager.mainMenuManager.DialogStateClosed();
         girlCollider.gameObject.SetActive(true);
-        // This path does not call ContinueLevel, so the level stays paused.
+        // The guide continues the level once it is shown.
         mainLevelManager.clueAndSolutionManager.OnGuideButtonClick();
     }
 

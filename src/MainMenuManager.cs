@@ -457,6 +457,8 @@ public class MainMenuManager : MonoBehaviour
     {
         // The 50 coins granted here must match the amount sent to analytics below.
         GetComponent<CoinManager>().AddCoin(50, true);
+        // Records this version, so the gift is not offered again at the next launch.
+        SaveGame.Save<string>("lastVersionInstalled", Application.version);
         mainLevelManager.audioManager.PlaySound(mainLevelManager.audioManager.coinCollectSFX);
         DialogStateClosed();
         newUpdateDialog.SetActive(false);

@@ -229,7 +229,7 @@ public class MenuTests : Play
         Assert.Equal(MenuState.levelSelection, Menu.menuState);
         Menu.OnNewUpdateDialogClaimButtonClick();
         Assert.False(Menu.newUpdateDialog.activeSelf);
-        Back();
+        Start(keepSaves: true);
         OpenCarousel();
         Assert.False(Menu.newUpdateDialog.activeSelf);
         Assert.Equal(50, Coins);
