@@ -135,7 +135,7 @@ namespace UnityEngine
         public T GetComponent<T>() => owner.GetComponent<T>();
     }
 
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         public Vector3 localPosition;
         public Vector3 localEulerAngles;
@@ -159,8 +159,7 @@ namespace UnityEngine
             set
             {
                 if (parent is null) { localPosition = value; return; }
-                N.Matrix4x4.Invert(parent.WorldMatrix, out N.Matrix4x4 inv);
-                localPosition = Vector3.From(N.Vector3.Transform(value.N, inv));
+                localPosition = Vector3.From(N.Vector3.Transform(value.N, Inverse(parent.WorldMatrix)));
             }
         }
 
@@ -188,13 +187,14 @@ namespace UnityEngine
         }
 
         public Vector3 TransformPoint(Vector3 p) => Vector3.From(N.Vector3.Transform(p.N, WorldMatrix));
-        public Vector3 InverseTransformPoint(Vector3 p)
+        public Vector3 InverseTransformPoint(Vector3 p) => Vector3.From(N.Vector3.Transform(p.N, Inverse(WorldMatrix)));
+
+        // A scale of z 0 (a 2D object given a Vector2 scale) leaves no inverse; x and y still map, as in Unity.
+        static N.Matrix4x4 Inverse(N.Matrix4x4 m)
         {
-            // A scale of z 0 (a 2D object given a Vector2 scale) leaves no inverse; x and y still map, as in Unity.
-            N.Matrix4x4 m = WorldMatrix;
             if (m.M33 == 0) m.M33 = 1;
             N.Matrix4x4.Invert(m, out N.Matrix4x4 inv);
-            return Vector3.From(N.Vector3.Transform(p.N, inv));
+            return inv;
         }
         public Vector3 TransformDirection(Vector3 d) => Vector3.From(N.Vector3.TransformNormal(d.N, WorldRotation));
 
@@ -220,7 +220,6 @@ namespace UnityEngine
 
         public int childCount => children.Count;
         public Transform GetChild(int index) => children[index];
-        public IEnumerator GetEnumerator() => new List<Transform>(children).GetEnumerator();
     }
 
     /// <summary>
