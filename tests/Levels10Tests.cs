@@ -3,8 +3,6 @@ using Xunit;
 
 public class Levels10Tests : Play
 {
-    static Transform Named(string name) => Scene.Find(name).transform;
-
     /// <summary>One frame in which fingers 0, 1, ... are at the given x, all at height y.</summary>
     static void Fingers(TouchPhase phase, float y, params float[] xs)
     {

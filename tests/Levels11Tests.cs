@@ -3,8 +3,6 @@ using Xunit;
 
 public class Levels11Tests : Play
 {
-    static Transform Find(string name) => Scene.Find(name).transform;
-
     /// <summary>Two fingers down at a and b, then the second moves to to.</summary>
     static void Spread(Vector2 a, Vector2 b, Vector2 to)
     {
@@ -57,7 +55,7 @@ public class Levels11Tests : Play
     public void Level025()
     {
         var l = StartLevel<Level_025_manager>();
-        Drag(Find("bird"), Vector2.zero);
+        Drag(Named("bird"), Vector2.zero);
         for (int i = 0; i < 4; i++) l.OnAddButtonClick();
         l.OnConfirmButtonClick();
         AssertMistake();
@@ -72,7 +70,7 @@ public class Levels11Tests : Play
         var l = StartLevel<Level_026_manager>();
         Tap(l.balloons[3]);
         AssertMistake();
-        for (int i = 0; i < 3; i++) Drag(l.balloons[i], Find("sharp"));
+        for (int i = 0; i < 3; i++) Drag(l.balloons[i], Named("sharp"));
         AssertWon(l);
     }
 
@@ -107,7 +105,7 @@ public class Levels11Tests : Play
         var l = StartLevel<Level_029_manager>();
         l.OnPencilClick();
         AssertMistake();
-        Drag(Find("mark"), Find("finalPos"));
+        Drag(Named("mark"), Named("finalPos"));
         AssertWon(l);
     }
 
@@ -194,7 +192,7 @@ public class Levels11Tests : Play
     public void Level037()
     {
         var l = StartLevel<Level_037_manager>();
-        Drag(Find("door"), new Vector2(3, 0));
+        Drag(Named("door"), new Vector2(3, 0));
         Tap(l.closeBtnCollider);
         AssertWon(l);
     }
@@ -203,7 +201,7 @@ public class Levels11Tests : Play
     public void Level038()
     {
         var l = StartLevel<Level_038_manager>();
-        Drag(Find("elephantText"), Find("fridge"));
+        Drag(Named("elephantText"), Named("fridge"));
         AssertWon(l);
     }
 

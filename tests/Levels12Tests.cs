@@ -4,7 +4,6 @@ using Xunit;
 public class Levels12Tests : Play
 {
     static void Touch(int finger, TouchPhase phase, float x, float y) => Host.Touch(finger, phase, new Vector2(x, y));
-    static Transform Named(string name) => Scene.Find(name).transform;
 
     [Fact]
     public void Level042()

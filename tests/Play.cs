@@ -62,6 +62,8 @@ public abstract class Play : IDisposable
         return (T)Current;
     }
 
+    /// <summary>The active object of that name in the scene (placeholders are named after their field).</summary>
+    protected static Transform Named(string name) => Scene.Find(name).transform;
     protected static Vector2 At(Component c) => c.transform.position;
     protected static Vector2 At(GameObject g) => g.transform.position;
     protected static void Tap(Component c) => Host.Tap(At(c));
