@@ -454,8 +454,10 @@ public class AdManager : MonoBehaviour
         {
             if (retryRequestCount < 3)
             {
+                // RequestVideo starts a fresh count, so the retry's count is set after it.
+                int count = retryRequestCount + 1;
                 RequestVideo(isRequestedVideoRewarded);
-                retryRequestCount++;
+                retryRequestCount = count;
             }
         }
     }

@@ -94,6 +94,7 @@ public static partial class Scene
         GetShared<SelletixAndroidHelper>().packageName = "com.example.puzzle";
         var ads = GetShared<AdManager>();
         ads.TAPSELL_Rewarded_ZONE_ID = "rewarded"; ads.TAPSELL_Interstitial_ZONE_ID = "interstitial"; ads.TAPSELL_Standard_Banner_ZONE_ID = "banner";
+        ads.TAPLIGH_Rewarded_ZONE_ID = "rewarded"; ads.TAPLIGH_Interstitial_ZONE_ID = "interstitial"; ads.TAPLIGH_Standard_Banner_ZONE_ID = "banner";
 
         Selector = BuildCarousel(Managers);
         shared[typeof(LevelSelectorManager)] = Selector;
