@@ -20,6 +20,8 @@ public static partial class Scene
     /// <summary>Width of one carousel item in world units; the carousel's centre is at the origin.</summary>
     public const float ItemWidth = 4;
     public const int CluePrice = 20, SolutionPrice = 40;
+    /// <summary>Hearts on the HUD: a reminder's gift promises five.</summary>
+    public const int MaxHearts = 5;
 
     /// <summary>Per level class, what its play needs beyond blank placeholders (positions, limits, tags).</summary>
     static readonly Dictionary<string, Action<Level>> Setups = new Dictionary<string, Action<Level>>();
@@ -105,7 +107,7 @@ public static partial class Scene
         Selector.askForVote = askForVote;
         askForVote.starsCollider = Enumerable.Range(0, 5).Select(i => Box(Child(vote, "star" + i, new Vector2(-4 + 2 * i, 0)), 1.5f, 1.5f)).ToArray();
         askForVote.moods = Enumerable.Range(0, 5).Select(i => Child(vote, "mood" + i)).ToArray();
-        GetShared<LifeManager>().hearts = Enumerable.Range(0, 3).Select(i => Child(Managers, "heart" + i).GetComponent<Animator>()).ToArray();
+        GetShared<LifeManager>().hearts = Enumerable.Range(0, MaxHearts).Select(i => Child(Managers, "heart" + i).GetComponent<Animator>()).ToArray();
         GetShared<AudioManager>().punch = Enumerable.Range(0, 3).Select(i => Sound(Child(Managers, "punch" + i))).ToArray();
         GetShared<AudioManager>().explosion = Enumerable.Range(0, 3).Select(i => Sound(Child(Managers, "explosion" + i))).ToArray();
         GetShared<AudioManager>().girlCrySounds = Enumerable.Range(0, 2).Select(i => Sound(Child(Managers, "girlCry" + i))).ToArray();

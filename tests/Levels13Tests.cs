@@ -56,7 +56,7 @@ public class Levels13Tests : Play
         // The finger circles away from the ghost for the 5 s it has to survive.
         for (int i = 1; i < 260; i++) { Host.MouseMove(new Vector2(3 * MathF.Cos(i * 0.02f), 3 * MathF.Sin(i * 0.02f))); Host.Frame(); }
         Host.MouseUp();
-        Assert.Equal(2, Hearts);
+        Assert.Equal(Scene.MaxHearts - 1, Hearts);
         AssertWon(l);
     }
 
@@ -80,7 +80,7 @@ public class Levels13Tests : Play
         var l = StartLevel<Level_066_manager>();
         l.onConfirmButtonClick();
         AssertMistake();
-        for (int i = 0; i < 7; i++) l.onAddButtonClick();
+        for (int i = 0; i < 5 + Hearts; i++) l.onAddButtonClick();
         l.onConfirmButtonClick();
         AssertWon(l);
     }

@@ -14,13 +14,6 @@ public class ManagerTests : Play
     static int Spins => Shared<SpinWheelManager>().GetAvailableSpin();
     static string Hud => Shared<CoinManager>().txtCoinNumber.text;
 
-    public override void Dispose()
-    {
-        TapsellPlus.HostReset();
-        AndroidNotificationCenter.HostReset();
-        base.Dispose();
-    }
-
     /// <summary>A wrong answer in level 006 (it must be the current level), and the error display's end.</summary>
     static void Miss()
     {
@@ -53,21 +46,21 @@ public class ManagerTests : Play
     {
         var l = StartLevel<Level_006_manager>();
         l.onCarrotClick(); l.onConfirmClick();
-        Assert.Equal(2, Hearts);
+        Assert.Equal(Scene.MaxHearts - 1, Hearts);
         Assert.True(Main.errorObject.activeSelf);
         Host.Wait(2);
         Assert.False(Main.errorObject.activeSelf);
         Assert.True(l.txtCarrotName.activeSelf); // the level's own recovery
         Start(keepSaves: true);
-        Assert.Equal(2, Hearts);
+        Assert.Equal(Scene.MaxHearts - 1, Hearts);
         StartLevel<Level_006_manager>();
-        Miss(); Miss();
+        for (int i = 1; i < Scene.MaxHearts; i++) Miss();
         Assert.True(Life.heartsFinishedDialog.activeSelf);
         Assert.True(Current.isPaused);
         Assert.Equal(0, Time.timeScale);
         Assert.True(Life.txtRecoverFree.activeSelf);
         Life.OnPayAndRecoverButtonClick();
-        Assert.Equal(3, Hearts);
+        Assert.Equal(Scene.MaxHearts, Hearts);
         Assert.False(Life.heartsFinishedDialog.activeSelf);
         Assert.False(Current.isPaused);
         Assert.Equal(1, Time.timeScale);
@@ -155,11 +148,11 @@ public class ManagerTests : Play
         StartLevel<Level_006_manager>(); // index below 10, but 10 done
         Assert.True(Life.recoverPriceBtn.activeSelf);
         Life.OnPayAndRecoverButtonClick();
-        Assert.Equal(3, Hearts);
+        Assert.Equal(Scene.MaxHearts, Hearts);
         Assert.Equal(10, Coins);
-        Miss(); Miss(); Miss();
+        for (int i = 0; i < Scene.MaxHearts; i++) Miss();
         Life.OnWatchAdButtonClick(); // off Android the game grants it at once
-        Assert.Equal(3, Hearts);
+        Assert.Equal(Scene.MaxHearts, Hearts);
         Assert.False(Life.heartsFinishedDialog.activeSelf);
     }
 
@@ -183,7 +176,7 @@ public class ManagerTests : Play
         StartLevel<Level_006_manager>(); // the level's free coin asks for a video
         Life.OnWatchAdButtonClick();
         Host.Frame();
-        Assert.Equal(3, Hearts);
+        Assert.Equal(Scene.MaxHearts, Hearts);
         Assert.False(Life.heartsFinishedDialog.activeSelf);
     }
 

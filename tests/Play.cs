@@ -78,8 +78,8 @@ public abstract class Play : IDisposable
         Assert.True(Done(level.levelNumber), "level " + level.levelNumber + " not saved as done");
     }
 
-    /// <summary>Asserts one heart was lost (from three) and waits for the error display to end.</summary>
-    protected static void AssertMistake(int heartsBefore = 3)
+    /// <summary>Asserts one heart was lost (from all of them) and waits for the error display to end.</summary>
+    protected static void AssertMistake(int heartsBefore = Scene.MaxHearts)
     {
         Assert.Equal(heartsBefore - 1, Hearts);
         Host.Wait(2);

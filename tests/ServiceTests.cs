@@ -57,7 +57,7 @@ public class ServiceTests : Play
         SaveGame.Save("property02", 1);
         Shared<LifeManager>().OnWatchAdButtonClick();
         Host.Frame();
-        Assert.Equal(3, Hearts);
+        Assert.Equal(Scene.MaxHearts, Hearts);
         Assert.Equal(3, Requests); // the reward and the close each ask for the next video
 
         SaveGame.Save("ad_removed", true);
@@ -77,12 +77,14 @@ public class ServiceTests : Play
         Host.ApplicationPause(false);
         Assert.Empty(AndroidNotificationCenter.HostNotifications);
 
+        SaveGame.Save("property02", 1);
         ReopenFromReminder();
         Assert.True(Reminders.returnToGameDialog.activeSelf);
         Assert.Equal("50", Reminders.txtCoinNumber.text);
         Assert.Equal("5", Reminders.txtHeartNumber.text);
         Reminders.OnReturnToGameClaimClick();
         Assert.Equal(50, Coins);
+        Assert.Equal(Scene.MaxHearts, Hearts);
         Assert.False(Reminders.returnToGameDialog.activeSelf);
         Assert.True(Scene.Selector.gameObject.activeSelf);
 
