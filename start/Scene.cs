@@ -26,7 +26,10 @@ public static partial class Scene
     /// <summary>Per level class, what its play needs beyond blank placeholders (positions, limits, tags).</summary>
     static readonly Dictionary<string, Action<Level>> Setups = new Dictionary<string, Action<Level>>();
     /// <summary>Fields ("Class.field") that a scene leaves empty: the game sets them in play (a drop target a trigger records).</summary>
-    static readonly HashSet<string> Unset = new HashSet<string>();
+    static readonly HashSet<string> Unset = new HashSet<string>
+    {
+        "Level.levelSelecorItem", "Level.prefab", "Level.clue", "Level.solution", // set by BuildLevel on the scene's copy
+    };
     static Scene() { Setups10(); Setups11(); Setups12(); Setups13(); Setups14(); }
     static partial void Setups10();
     static partial void Setups11();
@@ -87,7 +90,6 @@ public static partial class Scene
         Menu.mosquitoFallSpeed = 25;
         Menu.encodePassword = "save";
         Main.levelsContainer = Menu.levelsContainer = Child(Managers, "levelsContainer");
-        Main.deleteSaves = Main.allLevelsOpen = false;
         // The coin count at the top of the screen; level 013 takes a press on it as a number.
         var hud = Child(Managers, "coinNumber", new Vector2(3, 7), typeof(RTLTMPro.RTLTextMeshPro));
         Box(hud, 2, 1);
@@ -114,11 +116,11 @@ public static partial class Scene
 
         var levels = new List<Level>();
         foreach (Type type in typeof(Level).Assembly.GetTypes().Where(t => t.IsSubclassOf(typeof(Level)) && !t.IsAbstract).OrderBy(NumberOf))
-            levels.Add(BuildLevel(type, levels.Count));
+            levels.Add(BuildLevel(type));
         Main.levels = levels.ToArray();
         Main.updateIsComing = CarouselItem("updateIsComing");
 
-        foreach (GameObject g in new[] { Managers, camera }) Fill(g);
+        Fill(Managers);
         foreach (string name in Closed) foreach (Component c in shared.Values.Distinct()) Close(c, name);
         vote.SetActive(false);
     }
@@ -169,7 +171,7 @@ public static partial class Scene
         return item;
     }
 
-    static Level BuildLevel(Type type, int index)
+    static Level BuildLevel(Type type)
     {
         var prefab = new GameObject(type.Name);
         prefab.SetActive(false);
@@ -243,7 +245,7 @@ public static partial class Scene
                 if (c.GetType().Assembly != typeof(Level).Assembly) continue;
                 foreach (FieldInfo f in Fields(c.GetType()))
                 {
-                    if (Unset.Contains(c.GetType().Name + "." + f.Name)) continue;
+                    if (Unset.Contains(f.DeclaringType.Name + "." + f.Name)) continue;
                     Type ft = f.FieldType;
                     if (ft.IsArray && typeof(Object).IsAssignableFrom(ft.GetElementType()))
                     {
