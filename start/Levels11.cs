@@ -78,9 +78,7 @@ public static partial class Scene
         // The elephant word to drag into the fridge.
         Setups["Level_038_manager"] = l =>
         {
-            var word = Box(Child(l.gameObject, "elephantText", new Vector2(-2, 2)), 1, 1).gameObject.AddComponent<MovableCollider>();
-            word.tag = "title";
-            word.canMove = true;
+            Mover<MovableCollider>(Box(Child(l.gameObject, "elephantText", new Vector2(-2, 2)), 1, 1).gameObject, "title");
             Box(Child(l.gameObject, "fridge", new Vector2(2, -2)), 2, 2, true).gameObject.AddComponent<Level_038_fridge>();
         };
         Setups["Level_039_manager"] = l => ((Level_039_manager)l).openDistance = 2;

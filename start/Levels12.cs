@@ -33,10 +33,9 @@ public static partial class Scene
         {
             var m = (Level_051_manager)l;
             GameObject mark = m.mark.gameObject;
-            mark.tag = "object";
             mark.transform.localPosition = new Vector2(0, -3);
             Box(mark, 1, 1);
-            mark.AddComponent<MovableCollider>().canMove = true;
+            Mover<MovableCollider>(mark, "object");
             m.finalPos = new Vector2(0, 2);
             m.finalScale = new Vector2(0.5f, 0.5f);
             Box(Child(l.gameObject, "clock", m.finalPos), 2, 2, true).gameObject.AddComponent<Level_051_clock_collider>();
@@ -68,9 +67,8 @@ public static partial class Scene
             Box(box, 3, 1, true);
             var matchBox = box.AddComponent<Level_054_matchBox>();
             GameObject match = Child(l.gameObject, "match", new Vector2(2, -2));
-            match.tag = "title";
             Box(match, 0.4f, 2);
-            match.AddComponent<MovableCollider>().canMove = true;
+            Mover<MovableCollider>(match, "title");
             matchBox.matchFlame = Child(match, "matchFlame", new Vector2(0, 1.2f));
             matchBox.matchFlame.tag = "object";
             Box(matchBox.matchFlame, 0.4f, 0.4f);
@@ -94,9 +92,8 @@ public static partial class Scene
             foreach (var (name, tag, y) in new[] { ("title", "title", 2f), ("elephant", "object", -2f) })
             {
                 GameObject go = Child(l.gameObject, name, new Vector2(0, y));
-                go.tag = tag;
                 Box(go, 1, 1);
-                go.AddComponent<MovableCollider>().canMove = true;
+                Mover<MovableCollider>(go, tag);
             }
             foreach (int side in new[] { -1, 1 })
                 Box(Child(l.gameObject, "edge" + side, new Vector2(3 * side, 0)), 1, 6, true).gameObject.AddComponent<Level_059_collider>().xPosition = side;

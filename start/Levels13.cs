@@ -163,7 +163,7 @@ public static partial class Scene
         {
             var m = (Level_080_manager)l;
             Box(m.diceLeft.gameObject, 1, 1);
-            m.diceLeft.gameObject.AddComponent<MovableCollider>().canMove = true;
+            Mover<MovableCollider>(m.diceLeft.gameObject);
             m.diceRight.transform.localPosition = new Vector2(2, 0);
         };
     }

@@ -160,15 +160,6 @@ public static partial class Scene
 
     static T Zone<T>(Level l, string name, Vector2 position) where T : Component => Slot<T>(Child(l.gameObject, name), position);
 
-    /// <summary>A draggable object: its MovableCollider with canMove on, and the tag its targets check.</summary>
-    static T Mover<T>(GameObject go, string tag = "Untagged") where T : MovableCollider
-    {
-        go.tag = tag;
-        var mover = go.GetComponent<T>() ?? go.AddComponent<T>();
-        mover.canMove = true;
-        return mover;
-    }
-
     /// <summary>Two mole holes, left and right.</summary>
     static Collider2D[] Holes(Level l) =>
         Enumerable.Range(0, 2).Select(i => (Collider2D)Box(Child(l.gameObject, "hole" + i, new Vector2(4 * i - 2, 0)), 1, 1)).ToArray();

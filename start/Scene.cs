@@ -217,6 +217,15 @@ public static partial class Scene
         return box;
     }
 
+    /// <summary>A draggable object: its MovableCollider with canMove on, and the tag its targets check.</summary>
+    static T Mover<T>(GameObject go, string tag = "Untagged") where T : MovableCollider
+    {
+        go.tag = tag;
+        var mover = go.GetComponent<T>() ?? go.AddComponent<T>();
+        mover.canMove = true;
+        return mover;
+    }
+
     static AudioSource Sound(GameObject go)
     {
         var source = go.AddComponent<AudioSource>();

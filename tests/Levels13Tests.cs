@@ -5,15 +5,6 @@ using Xunit;
 
 public class Levels13Tests : Play
 {
-    static readonly Vector3 Rest = new Vector3(0, 0, -1);
-
-    static void Shake(int frames)
-    {
-        Host.Acceleration(new Vector3(3, 0, 0));
-        Host.Frames(frames);
-        Host.Acceleration(Rest);
-    }
-
     static void Touch(int finger, TouchPhase phase, Component c) => Host.Touch(finger, phase, At(c));
 
     /// <summary>The level's draggables of type T, found in the scene.</summary>

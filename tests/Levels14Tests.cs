@@ -91,9 +91,7 @@ public class Levels14Tests : Play
         l.OnPasteButtonClick();
         for (int i = 0; i < 3; i++)
         {
-            Host.Acceleration(new Vector3(3, 0, 0));
-            Host.Frames(5);
-            Host.Acceleration(Vector3.zero);
+            Shake(5);
             Host.Wait(.6f);
         }
         l.OnConfirmButtonClick();

@@ -71,6 +71,14 @@ public abstract class Play : IDisposable
     protected static void Drag(Component c, Vector2 to, int steps = 10) => Host.Drag(At(c), to, steps);
     protected static void Drag(Component c, Component to, int steps = 10) => Host.Drag(At(c), At(to), steps);
 
+    /// <summary>Shakes the phone for the given frames, then lays it flat again.</summary>
+    protected static void Shake(int frames)
+    {
+        Host.Acceleration(new Vector3(3, 0, 0));
+        Host.Frames(frames);
+        Host.Acceleration(new Vector3(0, 0, -1));
+    }
+
     /// <summary>Waits until the win display is over and asserts the level was saved as done.</summary>
     protected static void AssertWon(Level level, float seconds = 10)
     {
