@@ -158,6 +158,8 @@ public static partial class Scene
                 m.lights[i].canMove = true;
             }
         };
+        // The typed answer is mirrored into the text view, as the inspector wires the field.
+        Setups["Level_078_manager"] = l => ((Level_078_manager)l).input.onValueChanged.AddPersistentListener(l, "OnInputValueChanged");
         Setups["Level_079_manager"] = l => Array.Resize(ref ((Level_079_manager)l).matches, 7);
         Setups["Level_080_manager"] = l =>
         {

@@ -23,6 +23,17 @@ public static partial class Scene
             var donut = Mover<Level_081_donut>(m.donut.gameObject, "object");
             donut.firstPlace = right;
             donut.haveMoveThreshold = true;
+            // The donut starts on the right: the girl smiles, the boy cries; no menu is open.
+            foreach (GameObject g in new[] { m.girlCry, m.boySmile, m.leftCopy, m.rightCopy, m.leftPaste, m.rightPaste, m.leftDonutPasted, m.rightDonutPasted })
+                g.SetActive(false);
+        };
+
+        // The prompt (an arrow and a title) and the retry button show only when the level gives them.
+        Setups["Level_082_manager"] = l =>
+        {
+            var m = (Level_082_manager)l;
+            foreach (GameObject g in new[] { m.accordingTitle, m.oppositeTitle, m.redArrowRight, m.greenArrowRight, m.redArrowLeft, m.greenArrowLeft, m.retryButton })
+                g.SetActive(false);
         };
 
         Setups["Level_084_manager"] = l =>
@@ -30,6 +41,7 @@ public static partial class Scene
             var m = (Level_084_manager)l;
             m.diceLeft.transform.localPosition = new Vector2(-2, 0);
             m.diceRight.transform.localPosition = new Vector2(2, 0);
+            foreach (GameObject g in new[] { m.leftCopy, m.rightCopy, m.pasteButton, m.dice_06_pasted.gameObject }) g.SetActive(false);
         };
 
         Setups["Level_085_manager"] = l =>
@@ -121,6 +133,7 @@ public static partial class Scene
             m.rabbitJumpPos = .6f;
             m.tortoise.localPosition = new Vector2(-2, 0);
             m.rabbit.localPosition = new Vector2(-1, 0);
+            m.energySlider.onValueChanged.AddPersistentListener(l, "OnEnergySliderValueChanged", false);
         };
 
         Setups["Level_095_manager"] = l => ((Level_095_manager)l).bees = new Transform[5];

@@ -11,7 +11,8 @@ using UnityEngine;
 public static class Program
 {
     const string Help = "commands: tap <object>|<x> <y>; drag <object> <x> <y>; touch <finger> <began|moved|ended> <x> <y>; " +
-        "tilt <x> <y> <z>; press <object> <method> [arg]; key escape; wait <seconds>; pause; resume; quit";
+        "tilt <x> <y> <z>; press <object> <method> [arg]; type <object> <text>; slide <object> <value>; key escape; wait <seconds>; " +
+        "pause; resume; quit";
 
     public static int Main(string[] args)
     {
@@ -32,7 +33,8 @@ public static class Program
                 if (w[0] == "quit") { Host.ApplicationQuit(); break; }
                 Run(w);
             }
-            catch (Exception e) { Console.WriteLine("! " + e.Message); }
+            catch (Exception e) { Console.WriteLine("! " + (e.InnerException ?? e).Message); }
+            PrintChanges();
             var now = Shown();
             foreach (string s in now.Except(seen)) Console.WriteLine("  shown: " + s);
             foreach (string s in seen.Except(now)) Console.WriteLine("  hidden: " + s);
@@ -62,7 +64,9 @@ public static class Program
                 Host.Frame();
                 break;
             case "tilt": Host.Acceleration(new Vector3(F(w[1]), F(w[2]), F(w[3]))); Host.Frame(); break;
-            case "press": Press(Obj(w[1]), w[2], w.Skip(3).FirstOrDefault()); Host.Frame(); break;
+            case "press": Host.Frame(); Press(Obj(w[1]), w[2], w.Skip(3).FirstOrDefault()); Host.Frame(); break;
+            case "type": Obj(w[1]).GetComponent<UnityEngine.UI.InputField>().text = string.Join(' ', w.Skip(2)); Host.Frame(); break;
+            case "slide": Obj(w[1]).GetComponent<UnityEngine.UI.Slider>().value = F(w[2]); Host.Frame(); break;
             case "key": Host.Key(KeyCode.Escape); Host.Frame(); break;
             case "wait": Host.Wait(F(w[1])); break;
             case "pause": Host.ApplicationPause(true); Host.Frame(); break;
@@ -71,17 +75,23 @@ public static class Program
         }
     }
 
-    /// <summary>Calls the method as a UI button or an animation event would, with its argument converted.</summary>
+    /// <summary>
+    /// Calls the method as a UI button or an animation event would, with its argument converted:
+    /// on the object's scripts or, for a button that the inspector points at its level or
+    /// manager, on the nearest object above it that has the method. Only a shown object is pressed.
+    /// </summary>
     public static void Press(GameObject go, string method, string arg)
     {
-        foreach (MonoBehaviour mb in go.GetComponents<MonoBehaviour>())
-        {
-            MethodInfo m = mb.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-            if (m == null) continue;
-            object[] args = m.GetParameters().Select(p => Convert(p.ParameterType, arg)).ToArray();
-            m.Invoke(mb, args);
-            return;
-        }
+        if (!go.activeInHierarchy) throw new ArgumentException(go.name + " is not shown");
+        for (Transform t = go.transform; t != null; t = t.parent)
+            foreach (MonoBehaviour mb in t.gameObject.GetComponents<MonoBehaviour>())
+            {
+                MethodInfo m = mb.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+                if (m == null) continue;
+                object[] args = m.GetParameters().Select(p => Convert(p.ParameterType, arg)).ToArray();
+                m.Invoke(mb, args);
+                return;
+            }
         throw new ArgumentException(go.name + " has no method " + method);
     }
 
@@ -92,12 +102,40 @@ public static class Program
         return System.Convert.ChangeType(arg, type, CultureInfo.InvariantCulture);
     }
 
+    /// <summary>The screens and dialogs, which Shown lists.</summary>
+    static bool IsScreen(GameObject g) => g.name.EndsWith("Dialog") || g.name.StartsWith("Level") || g.name.StartsWith("Dalreza")
+        || g.name == "mainMenu" || g.name == "levelSelector" || g.name == "askForVote" || g.name == "winHandClap" || g.name == "errorObject";
+
+    /// <summary>
+    /// Prints what the game changed in the level and on the displays over it (the guide, the free
+    /// coin, the spin wheel...), the objects under the managers, and every sound, one line each.
+    /// </summary>
+    static void PrintChanges()
+    {
+        foreach (var (g, change) in Host.Changes.Distinct())
+        {
+            // An object hidden and shown again within the command has not changed.
+            var toggles = Host.Changes.Where(c => c.obj == g && (c.change == "shown" || c.change == "hidden")).ToList();
+            if (toggles.Count > 0 && toggles[0].change == change && toggles[^1].change != change) continue;
+            bool seen = g && !IsScreen(g) && (g.transform.parent == Scene.Managers.transform || Under(g, Scene.Main.levelsContainer));
+            int kind = (change + " ").IndexOf(' ');
+            if (change == "sound" || seen)
+                Console.WriteLine("  " + change.Substring(0, kind) + ": " + g.name.Replace("(Clone)", "") + change.Substring(kind));
+        }
+        Host.Changes.Clear();
+    }
+
+    static bool Under(GameObject g, GameObject root)
+    {
+        for (Transform t = g.transform; t != null; t = t.parent)
+            if (t.gameObject == root) return true;
+        return false;
+    }
+
     /// <summary>What the player sees: the open screens and dialogs, hearts, coins and levels done.</summary>
     static HashSet<string> Shown()
     {
-        var shown = new HashSet<string>(Host.Objects.Where(g => g.activeInHierarchy && g.transform.parent != null
-            && (g.name.EndsWith("Dialog") || g.name.StartsWith("Level") || g.name.StartsWith("Dalreza") || g.name == "mainMenu"
-                || g.name == "levelSelector" || g.name == "askForVote" || g.name == "winHandClap" || g.name == "errorObject"))
+        var shown = new HashSet<string>(Host.Objects.Where(g => g.activeInHierarchy && g.transform.parent != null && IsScreen(g))
             .Select(g => g.name.Replace("(Clone)", "")));
         shown.Add("hearts " + Scene.GetShared<LifeManager>().GetHearts());
         shown.Add("coins " + Scene.GetShared<CoinManager>().GetCoins());

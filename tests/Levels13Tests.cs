@@ -225,6 +225,7 @@ public class Levels13Tests : Play
     {
         var l = StartLevel<Level_078_manager>();
         l.input.text = "?";
+        Assert.Equal("?", l.txtView.text);
         l.OnConfirmButtonClick();
         AssertMistake();
         Assert.Equal("", l.input.text);

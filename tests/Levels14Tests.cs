@@ -5,13 +5,17 @@ using Xunit;
 
 public class Levels14Tests : Play
 {
+    /// <summary>A finger held on the object for a long press, as on a phone.</summary>
     static void Hold(Component c)
     {
-        Host.MouseDown(At(c));
+        Host.Touch(0, TouchPhase.Began, At(c));
         Host.Wait(2.1f);
-        Host.MouseUp();
+        Host.Touch(0, TouchPhase.Ended, At(c));
         Host.Frame();
     }
+
+    /// <summary>Presses a shown button of the level, as the start's press does.</summary>
+    static void Press(GameObject button, string method) => Program.Press(button, method, null);
 
     static void Poke(Component c)
     {
@@ -40,11 +44,9 @@ public class Levels14Tests : Play
         Drag(l.donut, new Vector2(0, 3));
         AssertMistake();
         Hold(l.donut);
-        Assert.True(l.rightCopy.activeSelf);
-        l.OnCopyButtonClick();
+        Press(l.rightCopy, "OnCopyButtonClick");
         Hold(l.placeLeft);
-        Assert.True(l.leftPaste.activeSelf);
-        l.OnPasteButtonClick();
+        Press(l.leftPaste, "OnPasteButtonClick");
         AssertWon(l);
     }
 
@@ -86,9 +88,9 @@ public class Levels14Tests : Play
         l.OnConfirmButtonClick();
         AssertMistake();
         Hold(l.diceRight);
-        l.OnCopyButtonClick();
+        Press(l.rightCopy, "OnCopyButtonClick");
         Hold(l.screenCollider);
-        l.OnPasteButtonClick();
+        Press(l.pasteButton, "OnPasteButtonClick");
         for (int i = 0; i < 3; i++)
         {
             Shake(5);
@@ -241,11 +243,7 @@ public class Levels14Tests : Play
         l.OnStartButtonClick();
         for (int i = 0; i < 23; i++)
         {
-            if (i == 20)
-            {
-                l.energySlider.value = 1;
-                l.OnEnergySliderValueChanged(false);
-            }
+            if (i == 20) l.energySlider.value = 1; // the player drags the slider up
             Hop(l.rabbitCollider);
         }
         AssertWon(l);

@@ -73,6 +73,8 @@ namespace UnityEngine
             {
                 case null: return null;
                 case Object o: return map.TryGetValue(o, out object m) ? m : o;
+                case Events.UnityEvent<float> e: return e.Copy(v => Map(v, map));
+                case Events.UnityEvent<string> e: return e.Copy(v => Map(v, map));
                 case Array a:
                     {
                         Array copy = (Array)a.Clone();

@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine: the components the game's scripts use. Colliders hit-test in
 // world space; Animator keeps its parameters and plays nothing; AudioSource is "playing" until its
-// clip's length has passed on the clock, and nothing is heard; the rest hold their values.
+// clip's length has passed on the clock, and nothing is heard; the rest hold their values. What a
+// player would see or hear change (a sprite, a hue, an animation, a sound) is told to the host.
 using System;
 using System.Collections.Generic;
 
@@ -88,8 +89,19 @@ namespace UnityEngine
 
     public class SpriteRenderer : Renderer
     {
-        public Sprite sprite;
-        public Color color = Color.white;
+        Sprite spriteValue;
+        Color colorValue = Color.white;
+        public Sprite sprite
+        {
+            get => spriteValue;
+            set { if (value != spriteValue) Host.Changed(gameObject, "sprite " + value); spriteValue = value; }
+        }
+        /// <summary>A change of hue is seen (Host.Changes); one of transparency alone is not.</summary>
+        public Color color
+        {
+            get => colorValue;
+            set { if (value.r != colorValue.r || value.g != colorValue.g || value.b != colorValue.b) Host.Changed(gameObject, "colour " + value); colorValue = value; }
+        }
         public Vector2 size = new Vector2(1, 1);
     }
 
@@ -104,7 +116,7 @@ namespace UnityEngine
         readonly Dictionary<string, int> integers = new Dictionary<string, int>();
         /// <summary>Host part, not Unity API: the triggers set so far, in order.</summary>
         public readonly List<string> triggers = new List<string>();
-        public void SetTrigger(string name) => triggers.Add(name);
+        public void SetTrigger(string name) { triggers.Add(name); Host.Changed(gameObject, "animation " + name); }
         public void SetInteger(string name, int value) => integers[name] = value;
         public int GetInteger(string name) => integers.TryGetValue(name, out int v) ? v : 0;
     }
@@ -128,6 +140,7 @@ namespace UnityEngine
         public void Play()
         {
             playCount++;
+            Host.Changed(gameObject, "sound");
             if (clip) playingUntil = Time.unscaledTime + clip.length / Math.Max(Math.Abs(pitch), 0.01f);
         }
         public void Stop() { playingUntil = -1; }

@@ -18,6 +18,12 @@ namespace UnityEngine
         /// <summary>Exceptions thrown by the game's messages and coroutines; Unity logs and goes on.</summary>
         public static readonly List<Exception> Errors = new List<Exception>();
         public static bool QuitRequested;
+        /// <summary>
+        /// What the game changed that a player sees or hears, in order: an object shown or hidden,
+        /// an animation triggered, a sprite or colour given, a sound played. The start prints and
+        /// empties it; building a scene or a copy adds nothing.
+        /// </summary>
+        public static readonly List<(GameObject obj, string change)> Changes = new List<(GameObject, string)>();
         public static int SdkInt = 30;
 
         /// <summary>Every object in the scene, oldest first.</summary>
@@ -37,7 +43,7 @@ namespace UnityEngine
         public static void Reset()
         {
             objects.Clear(); behaviours.Clear(); colliders.Clear(); destroyQueue.Clear(); nextFrame.Clear();
-            contacts.Clear(); Coroutines.Clear(); Log.Clear(); Errors.Clear();
+            contacts.Clear(); Coroutines.Clear(); Log.Clear(); Errors.Clear(); Changes.Clear();
             hovered = pressed = null; pointerHovered = pointerPressed = null;
             loading = 0; QuitRequested = false; SdkInt = 30;
             Time.Reset(); Input.Reset(); Random.InitState(1);
@@ -54,6 +60,8 @@ namespace UnityEngine
 
         /// <summary>Runs an action at the start of the next frame (used by the service stand-ins to answer).</summary>
         public static void RunNextFrame(Action action) { nextFrame.Add(action); }
+
+        internal static void Changed(GameObject g, string change) { if (loading == 0) Changes.Add((g, change)); }
 
         internal static void Register(GameObject g) { g.order = created++; objects.Add(g); }
         internal static void Register(Component c)
@@ -297,8 +305,8 @@ namespace UnityEngine
                 if (hovered) SendToObject(hovered.gameObject, "OnMouseExit");
                 hovered = top;
             }
-            if (Input.mouseDown && top) { pressed = top; SendToObject(top.gameObject, "OnMouseDown"); }
-            if (Input.mouseUp && pressed) { SendToObject(pressed.gameObject, "OnMouseUp"); pressed = null; }
+            if (Input.GetMouseButtonDown(0) && top) { pressed = top; SendToObject(top.gameObject, "OnMouseDown"); }
+            if (Input.GetMouseButtonUp(0) && pressed) { SendToObject(pressed.gameObject, "OnMouseUp"); pressed = null; }
 
             MonoBehaviour ui = null;
             foreach (MonoBehaviour mb in behaviours)
@@ -312,8 +320,8 @@ namespace UnityEngine
                 pointerHovered = ui;
                 if (ui is EventSystems.IPointerEnterHandler enter) enter.OnPointerEnter(data);
             }
-            if (Input.mouseDown && ui is EventSystems.IPointerDownHandler down) { pointerPressed = ui; down.OnPointerDown(data); }
-            if (Input.mouseUp && pointerPressed is EventSystems.IPointerUpHandler up && pointerPressed) { up.OnPointerUp(data); pointerPressed = null; }
+            if (Input.GetMouseButtonDown(0) && ui is EventSystems.IPointerDownHandler down) { pointerPressed = ui; down.OnPointerDown(data); }
+            if (Input.GetMouseButtonUp(0) && pointerPressed is EventSystems.IPointerUpHandler up && pointerPressed) { up.OnPointerUp(data); pointerPressed = null; }
 
             foreach (MonoBehaviour mb in behaviours.ToArray())
                 if (mb is UI.ScrollRect sr && Running(sr)) sr.Drag(p, hits);

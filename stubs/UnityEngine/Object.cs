@@ -61,6 +61,7 @@ namespace UnityEngine
         {
             if (activeSelfFlag == value) return;
             activeSelfFlag = value;
+            Host.Changed(this, value ? "shown" : "hidden");
             Host.Refresh(this);
         }
 

@@ -37,7 +37,11 @@ namespace UnityEngine
         public TouchPhase phase;
     }
 
-    /// <summary>Set by the host (Host.MouseDown, Host.Touch, ...). Down and Up are true for one frame.</summary>
+    /// <summary>
+    /// Set by the host (Host.MouseDown, Host.Touch, ...). Down and Up are true for one frame. As
+    /// Unity does by default (simulateMouseWithTouches), finger 0 is also the mouse: its Began is
+    /// a button down, its Ended or Canceled a button up, and the mouse position follows it.
+    /// </summary>
     public static class Input
     {
         public static Vector3 mousePosition { get; internal set; }
@@ -46,16 +50,24 @@ namespace UnityEngine
         internal static readonly HashSet<KeyCode> keysDown = new HashSet<KeyCode>();
         static readonly List<Touch> touches = new List<Touch>();
 
-        public static bool GetMouseButtonDown(int button) => button == 0 && mouseDown;
-        public static bool GetMouseButtonUp(int button) => button == 0 && mouseUp;
-        public static bool GetMouseButton(int button) => button == 0 && (mouseHeld || mouseDown);
+        public static bool GetMouseButtonDown(int button) => button == 0 && (mouseDown || Finger(out Touch t) && t.phase == TouchPhase.Began);
+        public static bool GetMouseButtonUp(int button) => button == 0 && (mouseUp || Finger(out Touch t) && t.phase >= TouchPhase.Ended);
+        public static bool GetMouseButton(int button) => button == 0 && (mouseHeld || mouseDown || Finger(out Touch t) && t.phase < TouchPhase.Ended);
         public static bool GetKeyDown(KeyCode key) => keysDown.Contains(key);
         public static int touchCount => touches.Count;
         public static Touch GetTouch(int index) => touches[index];
 
+        static bool Finger(out Touch touch)
+        {
+            int i = touches.FindIndex(x => x.fingerId == 0);
+            touch = i >= 0 ? touches[i] : default;
+            return i >= 0;
+        }
+
         internal static void SetTouch(int fingerId, TouchPhase phase, Vector2 position)
         {
             var t = new Touch { fingerId = fingerId, phase = phase, position = position };
+            if (fingerId == 0) mousePosition = position;
             int i = touches.FindIndex(x => x.fingerId == fingerId);
             if (i >= 0) touches[i] = t; else touches.Add(t);
         }

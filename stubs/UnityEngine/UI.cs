@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine's UI (UnityEngine.UI, UnityEngine.EventSystems, UnityEngine.Events)
-// and SceneManagement: widgets that hold their values. Nothing is drawn. A ScrollRect follows a
-// drag that starts on it, as Unity's does; the host sends the EventSystems pointer handlers.
+// and SceneManagement: widgets that hold their values; a slider's or field's new value raises its
+// event. Nothing is drawn. A ScrollRect follows a drag that starts on it, as Unity's does; the host
+// sends the EventSystems pointer handlers.
 using System;
 using System.Collections.Generic;
 
@@ -13,6 +14,28 @@ namespace UnityEngine.Events
         readonly List<UnityAction> listeners = new List<UnityAction>();
         public void AddListener(UnityAction call) => listeners.Add(call);
         public void Invoke() { foreach (UnityAction a in listeners.ToArray()) a(); }
+    }
+
+    /// <summary>
+    /// An event with an argument (a slider's value, a field's text) and the calls that the
+    /// inspector sets on it: a target's method by name, given the event's argument or a fixed one.
+    /// Instantiate points the calls at the copy's targets.
+    /// </summary>
+    public class UnityEvent<T0>
+    {
+        List<(Object target, string method, object[] args)> calls = new List<(Object, string, object[])>();
+
+        /// <summary>Host part, not Unity API: a call as the inspector sets it; no args passes the event's argument.</summary>
+        public void AddPersistentListener(Object target, string method, params object[] args) => calls.Add((target, method, args));
+
+        public void Invoke(T0 arg0)
+        {
+            foreach (var (target, method, args) in calls.ToArray())
+                if (target) Host.Call(target, Host.Find(target.GetType(), method), args.Length > 0 ? args : new object[] { arg0 });
+        }
+
+        internal UnityEvent<T0> Copy(Func<object, object> map) =>
+            new UnityEvent<T0> { calls = calls.ConvertAll(c => ((Object)map(c.target), c.method, c.args)) };
     }
 }
 
@@ -64,14 +87,20 @@ namespace UnityEngine.UI
         public Events.UnityEvent onClick = new Events.UnityEvent();
     }
 
+    /// <summary>A new value raises onValueChanged, as Unity's slider does.</summary>
     public class Slider : Selectable
     {
-        public float value;
+        public Events.UnityEvent<float> onValueChanged = new Events.UnityEvent<float>();
+        float current;
+        public float value { get => current; set { if (current == value) return; current = value; onValueChanged.Invoke(value); } }
     }
 
+    /// <summary>A new text raises onValueChanged, as Unity's input field does.</summary>
     public class InputField : Selectable
     {
-        public string text = "";
+        public Events.UnityEvent<string> onValueChanged = new Events.UnityEvent<string>();
+        string current = "";
+        public string text { get => current; set { if (current == value) return; current = value; onValueChanged.Invoke(value); } }
     }
 
     public class Dropdown : Selectable
