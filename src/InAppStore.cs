@@ -16,4 +16,9 @@ public class InAppStore : MonoBehaviour
         if (!SaveGame.Load<bool>("infinite_heart", false))
             specialOfferDialog.SetActive(true);
     }
+
+    public void OnSpecialOfferDialogCloseButtonClick()
+    {
+        specialOfferDialog.SetActive(false);
+    }
 }

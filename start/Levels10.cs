@@ -99,7 +99,8 @@ public static partial class Scene
             m.lightBulbs = new Image[3];
             m.light03.transform.localPosition = new Vector2(-2, 2);
             m.light03.gameObject.AddComponent<Button>();
-            Box(Child(l.gameObject, "switch0", new Vector2(-2, -2)), 1, 1).gameObject.AddComponent<Level_018_switch>();
+            for (int i = 0; i < 4; i++)
+                Box(Child(l.gameObject, "switch" + i, new Vector2(2 * i - 3, -2)), 1, 1).gameObject.AddComponent<Level_018_switch>().position = i;
         };
         Setups["Level_020_manager"] = l => ((Level_020_manager)l).shakeDetectionThreshold = 2;
         Setups["Level_021_manager"] = l => ((Level_021_manager)l).boxes = new GameObject[5];

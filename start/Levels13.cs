@@ -63,7 +63,7 @@ public static partial class Scene
             Fill(l.gameObject);
             for (int i = 0; i < 9; i++)
             {
-                m.places[i].transform.localPosition = new Vector2(i - 4, 2);
+                m.places[i].transform.localPosition = new Vector2(2 * i - 8, 2); // a digit on a slot touches no other
                 Box(m.places[i].gameObject, 0.8f, 0.8f, true);
                 var digit = Box(Child(l.gameObject, "digit" + (i + 1), new Vector2(i - 4, -3)), 0.8f, 0.8f).gameObject.AddComponent<Level_068_digit>();
                 digit.tag = "object";

@@ -84,6 +84,7 @@ public static partial class Scene
         Menu.mosquitoFly = Box(Child(mainMenu, "mosquitoFly", new Vector2(-3, 5)), 1, 1);
         Menu.elephant = Box(Child(mainMenu, "elephant", new Vector2(-3, -4)), 2, 2);
         Menu.jalebShodMark = Box(Child(mainMenu, "jalebShodMark", new Vector2(3, -4)), 1, 1);
+        foreach (Collider2D c in new[] { Menu.mosquitoFly, Menu.elephant, Menu.jalebShodMark }) c.tag = "no_click_sfx"; // they play their own sound
         Menu.mosquitoSecondPos = new Vector2(2, 5);
         Menu.mosquitoThirdPos = new Vector2(2, -6);
         Menu.mosquitoMoveSpeed = 25;
@@ -113,6 +114,9 @@ public static partial class Scene
         GetShared<AudioManager>().punch = Enumerable.Range(0, 3).Select(i => Sound(Child(Managers, "punch" + i))).ToArray();
         GetShared<AudioManager>().explosion = Enumerable.Range(0, 3).Select(i => Sound(Child(Managers, "explosion" + i))).ToArray();
         GetShared<AudioManager>().girlCrySounds = Enumerable.Range(0, 2).Select(i => Sound(Child(Managers, "girlCry" + i))).ToArray();
+        GetShared<AudioManager>().mosquitoFly = Sound(Child(Managers, "mosquitoFlySFX")); // the menu's objects have the plain names
+        GetShared<AudioManager>().elephant = Sound(Child(Managers, "elephantSFX"));
+        GetShared<FreeCoinManager>().inGameFreeCoin = Child(Main.levelsContainer, "inGameFreeCoin"); // hidden with the level
 
         var levels = new List<Level>();
         foreach (Type type in typeof(Level).Assembly.GetTypes().Where(t => t.IsSubclassOf(typeof(Level)) && !t.IsAbstract).OrderBy(NumberOf))
@@ -184,8 +188,8 @@ public static partial class Scene
         Level scene = Object.Instantiate(prefab, Vector3.zero, Quaternion.identity, Main.levelsContainer.transform).GetComponent<Level>();
         scene.prefab = prefab;
         scene.levelSelecorItem = CarouselItem("item" + level.levelNumber);
-        scene.clue = Child(Managers, "clue" + level.levelNumber);
-        scene.solution = Child(Managers, "solution" + level.levelNumber);
+        scene.clue = Child(Main.levelsContainer, "clue" + level.levelNumber);
+        scene.solution = Child(Main.levelsContainer, "solution" + level.levelNumber);
         scene.clue.SetActive(false);
         scene.solution.SetActive(false);
         scene.cluePrice = CluePrice;
@@ -287,7 +291,7 @@ public static partial class Scene
             if (type.IsAssignableFrom(s.Key) && type.Assembly == s.Key.Assembly) return s.Value;
         GameObject root = owner.gameObject;
         while (root.transform.parent != null) root = root.transform.parent.gameObject;
-        if (reuse && type.Assembly == typeof(Level).Assembly && FindInTree(root, type) is Component found) return found;
+        if (reuse && typeof(Level).IsAssignableFrom(type) && FindInTree(root, type) is Component found) return found;
         var go = Child(owner.gameObject, name, ui: IsUi(type) ? type : null);
         if (type == typeof(GameObject)) return go;
         if (type == typeof(AudioSource)) return Sound(go);

@@ -199,8 +199,9 @@ public class Levels10Tests : Play
     public void Level018()
     {
         var l = StartLevel<Level_018_manager>();
-        Tap(Named("switch0"));
         Drag(l.light03, new Vector2(0, 2));
+        Tap(Named("switch3")); Tap(Named("switch0")); // bulbs 1 and 2, then 0 and 2
+        Tap(Named("switch1"));                        // bulbs 0 and 1
         AssertWon(l);
     }
 

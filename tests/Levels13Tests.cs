@@ -96,7 +96,7 @@ public class Levels13Tests : Play
         var l = StartLevel<Level_068_manager>();
         var digits = All<Level_068_digit>(l).OrderBy(d => d.digit).ToArray();
         int[] sum = { 1, 2, 8, 4, 3, 9, 6, 5, 7 };   // 128 + 439 = 567: wrong
-        for (int i = 0; i < 9; i++) Drag(digits[sum[i] - 1], l.places[i], 1);
+        for (int i = 0; i < 9; i++) Drag(digits[sum[i] - 1], l.places[i]);
         Assert.True(l.confirmButton.interactable);
         l.OnConfirmButtonClick();
         AssertMistake();
@@ -144,7 +144,7 @@ public class Levels13Tests : Play
     public void Level072()
     {
         var l = StartLevel<Level_072_manager>();
-        Tap(l.sleepGirl);
+        Tap(Named("sleepGirl"));
         AssertMistake();
         Host.Touch(0, TouchPhase.Began, new Vector2(-1, 0)); Host.Touch(1, TouchPhase.Began, new Vector2(1, 0)); Host.Frame();
         Host.Touch(1, TouchPhase.Moved, new Vector2(4, 0)); Host.Frame();

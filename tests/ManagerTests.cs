@@ -142,6 +142,8 @@ public class ManagerTests : Play
         Life.OnDialogCloseButtonClick();
         Assert.True(Scene.Selector.gameObject.activeSelf);
         Assert.True(Shared<InAppStore>().specialOfferDialog.activeSelf);
+        Shared<InAppStore>().OnSpecialOfferDialogCloseButtonClick();
+        Assert.False(Shared<InAppStore>().specialOfferDialog.activeSelf);
 
         SaveGame.Save("lvl_done_cnt", 10);
         Shared<CoinManager>().AddCoin(60);

@@ -53,7 +53,7 @@ public class MenuTests : Play
     }
 
     [Fact]
-    public void CarouselDragSnapsSideTapCentresLockedShakesDoneStarts()
+    public void CarouselDragSnapsOrSpringsBackSideTapCentresLockedShakesDoneStarts()
     {
         Restart("001");
         OpenAndSettle();
@@ -66,6 +66,7 @@ public class MenuTests : Play
         Assert.Equal(MenuState.levelSelection, Menu.menuState);
         Host.Tap(Left); Host.Wait(0.5f);
         Host.Tap(Left); Host.Wait(0.5f);
+        Host.Drag(Vector2.zero, new Vector2(2, 0)); Host.Wait(0.5f); // past the first item
         Assert.Equal(0, Scroll, 4);
         Host.Tap(Vector2.zero);
         Assert.Equal("001", Current.levelNumber);
@@ -136,6 +137,8 @@ public class MenuTests : Play
         Host.Frame();
         Assert.True(Scene.Selector.gameObject.activeInHierarchy);
         Assert.False(Main.levelsContainer.activeSelf);
+        Assert.False(Shared<ClueAndSolutionManager>().levelClues[Main.current_level].activeInHierarchy);
+        Assert.False(Shared<FreeCoinManager>().inGameFreeCoin.activeInHierarchy);
         Assert.Equal(MenuState.levelSelection, Menu.menuState);
     }
 
@@ -196,7 +199,7 @@ public class MenuTests : Play
     [Fact]
     public void MosquitoFliesThenFallsElephantAndMarkReplayAfterCoolDown()
     {
-        Transform mosquito = Menu.mosquitoFly.transform;
+        Transform mosquito = Named("mosquitoFly"), elephant = Named("elephant");
         Tap(mosquito);
         Tap(mosquito);
         Host.Wait(0.6f);
@@ -207,12 +210,12 @@ public class MenuTests : Play
         Tap(mosquito);
         Assert.Equal(new[] { "idle", "alive", "idle", "dead" }, mosquito.GetComponent<Animator>().triggers);
 
-        Tap(Menu.elephant); Tap(Menu.jalebShodMark);
+        Tap(elephant); Tap(Menu.jalebShodMark);
         Host.Wait(1);
-        Tap(Menu.elephant); Tap(Menu.jalebShodMark);
+        Tap(elephant); Tap(Menu.jalebShodMark);
         Host.Wait(1);
-        Tap(Menu.elephant);
-        Assert.Equal(2, Menu.elephant.GetComponent<Animator>().triggers.Count);
+        Tap(elephant);
+        Assert.Equal(2, elephant.GetComponent<Animator>().triggers.Count);
         Assert.Equal(2, Menu.jalebShodMark.GetComponent<Animator>().triggers.Count);
     }
 
@@ -243,8 +246,7 @@ public class MenuTests : Play
         Host.Touch(0, TouchPhase.Began, new Vector2(0, 2));
         Host.Frame();
         Assert.Equal(2, click.playCount);
-        Menu.jalebShodMark.tag = "no_click_sfx";
-        Tap(Menu.jalebShodMark);
+        Tap(Menu.mosquitoFly); Tap(Menu.elephant); Tap(Menu.jalebShodMark);
         Assert.Equal(2, click.playCount);
     }
 }

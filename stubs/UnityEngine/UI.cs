@@ -1,6 +1,8 @@
 // Stand-in for the Unity engine's UI (UnityEngine.UI, UnityEngine.EventSystems, UnityEngine.Events)
 // and SceneManagement: widgets that hold their values. Nothing is drawn. A ScrollRect follows a
-// drag that starts on it, as Unity's does; the host sends the EventSystems pointer handlers.
+// drag that starts on it, as Unity's does, and a position left past either end springs back to
+// that end (at once, the frame after the release; Unity's elastic eases it back); the host sends
+// the EventSystems pointer handlers.
 using System;
 using System.Collections.Generic;
 
@@ -89,7 +91,8 @@ namespace UnityEngine.UI
 
         /// <summary>
         /// Host part: a press on this object's collider or rect starts a drag that moves the
-        /// position; the content is placed by the position (0: its left edge at the view's).
+        /// position; once released, a position past an end returns to it; the content is placed
+        /// by the position (0: its left edge at the view's).
         /// </summary>
         internal void Drag(Vector2 p, List<Collider2D> hits)
         {
@@ -106,6 +109,7 @@ namespace UnityEngine.UI
                 if (range > 0) horizontalNormalizedPosition -= (p.x - lastX) / range;
                 lastX = p.x;
             }
+            else if (!dragging) horizontalNormalizedPosition = Mathf.Clamp(horizontalNormalizedPosition, 0, 1);
             if (Input.GetMouseButtonUp(0)) dragging = false;
             if (content)
                 content.localPosition = new Vector3(view.rect.x - horizontalNormalizedPosition * range - content.rect.x, content.localPosition.y, content.localPosition.z);
