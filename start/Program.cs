@@ -11,13 +11,14 @@ using UnityEngine;
 public static class Program
 {
     const string Help = "commands: tap <object>|<x> <y>; drag <object> <x> <y>; touch <finger> <began|moved|ended> <x> <y>; " +
-        "tilt <x> <y> <z>; press <object> <method> [arg]; key escape; wait <seconds>; pause; resume; quit";
+        "tilt <x> <y> <z>; press <object> <method> [arg]; key escape; wait <seconds>; pause; resume; quit; reopen <hours> [reminder]";
 
     public static int Main(string[] args)
     {
         bool android = args.Contains("--android");
         string saves = Path.GetFullPath(args.SkipWhile(a => a != "--saves").Skip(1).FirstOrDefault() ?? "saves");
         Scene.Build(saves, android);
+        Phone.Options();
         Console.WriteLine("Game started" + (android ? " as an Android phone" : "") + "; saves in " + saves + ". " + Help);
         Host.Frame();
         var seen = Shown();
@@ -67,6 +68,7 @@ public static class Program
             case "wait": Host.Wait(F(w[1])); break;
             case "pause": Host.ApplicationPause(true); Host.Frame(); break;
             case "resume": Host.ApplicationPause(false); Host.Frame(); break;
+            case "reopen": Phone.Reopen(F(w[1]), w.Length > 2 ? int.Parse(w[2]) : -1); break;
             default: Console.WriteLine(Help); break;
         }
     }
@@ -102,6 +104,7 @@ public static class Program
         shown.Add("hearts " + Scene.GetShared<LifeManager>().GetHearts());
         shown.Add("coins " + Scene.GetShared<CoinManager>().GetCoins());
         shown.Add("levels done " + BayatGames.SaveGameFree.SaveGame.Load<int>("lvl_done_cnt", 0));
+        if (TapsellPlusSDK.TapsellPlus.HostBannerShown) shown.Add("banner ad");
         return shown;
     }
 }

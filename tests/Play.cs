@@ -21,7 +21,6 @@ public abstract class Play : IDisposable
         if (!keepSaves)
         {
             if (Directory.Exists(Saves)) Directory.Delete(Saves, true);
-            PlayerPrefs.DeleteAll();
             Unity.Notifications.Android.AndroidNotificationCenter.HostReset();
         }
         TapsellPlusSDK.TapsellPlus.HostReset();

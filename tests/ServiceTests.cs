@@ -121,6 +121,25 @@ public class ServiceTests : Play
         Assert.True(Scene.Selector.gameObject.activeSelf);
     }
 
+    [Fact]
+    public void TheRatingStageOutlivesARestartOnTheSameSavesButNotAFreshInstall()
+    {
+        Assert.Equal("stage01", Rate());
+        Start(keepSaves: true);
+        Assert.Equal("stage02", Rate());
+        Start();
+        Assert.Equal("stage01", Rate());
+    }
+
+    /// <summary>Opens the rating dialog, gives it one star and continues; returns the stage it reports.</summary>
+    static string Rate()
+    {
+        Vote.gameObject.SetActive(true);
+        Tap(Vote.starsCollider[0]); Host.Wait(1.2f);
+        Vote.OnContinueButtonClick();
+        return Host.Log.Last(l => l.StartsWith("Analytics: Vote:")).Substring("Analytics: Vote:".Length, "stage01".Length);
+    }
+
     // ---- the rules the jobs rest on ----
 
     [Fact]

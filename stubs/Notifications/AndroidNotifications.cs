@@ -1,6 +1,7 @@
 // Stand-in for the phone's notification service behind Unity's Mobile Notifications package for
 // Android (Unity.Notifications.Android). It keeps the sent notifications: Scheduled until their
-// FireTime has passed on the clock, then Delivered; cancelled ones are forgotten (Unknown).
+// FireTime has passed on the clock, then Delivered; cancelled ones are forgotten (Unknown). Each
+// notification it is given or loses is logged (id, title, text, fire time), as the phone's list shows it.
 using System;
 using System.Collections.Generic;
 
@@ -53,6 +54,7 @@ namespace Unity.Notifications.Android
                 throw new ArgumentException("notification channel not registered: " + channelId);
             int id = ++lastId;
             kept[id] = new AndroidNotificationIntentData { Id = id, Channel = channelId, Notification = notification };
+            Log("added", kept[id]);
             return id;
         }
 
@@ -65,7 +67,14 @@ namespace Unity.Notifications.Android
 
         public static void CancelNotification(int id)
         {
-            kept.Remove(id);
+            if (kept.Remove(id, out var data))
+                Log("removed", data);
+        }
+
+        static void Log(string change, AndroidNotificationIntentData data)
+        {
+            UnityEngine.Debug.Log("Phone notification " + change + ": #" + data.Id + " \"" + data.Notification.Title + "\" \""
+                + data.Notification.Text + "\" fires " + data.Notification.FireTime.ToString("yyyy-MM-dd HH:mm"));
         }
 
         // Null unless the app was opened from a notification.

@@ -135,13 +135,23 @@ namespace UnityEngine
         public static int height { get; set; } = 1920;
     }
 
-    /// <summary>Kept in memory for the run.</summary>
+    /// <summary>Kept in a file in the save folder (persistentDataPath), so they outlive the app, as on a phone.</summary>
     public static class PlayerPrefs
     {
-        static readonly Dictionary<string, int> ints = new Dictionary<string, int>();
-        public static int GetInt(string key, int defaultValue = 0) => ints.TryGetValue(key, out int v) ? v : defaultValue;
-        public static void SetInt(string key, int value) => ints[key] = value;
-        public static void DeleteAll() => ints.Clear();
+        static string FilePath => System.IO.Path.Combine(Application.persistentDataPath, "PlayerPrefs.json");
+
+        static Dictionary<string, int> Read() => System.IO.File.Exists(FilePath)
+            ? System.Text.Json.JsonSerializer.Deserialize<Dictionary<string, int>>(System.IO.File.ReadAllText(FilePath))
+            : new Dictionary<string, int>();
+
+        public static int GetInt(string key, int defaultValue = 0) => Read().TryGetValue(key, out int v) ? v : defaultValue;
+
+        public static void SetInt(string key, int value)
+        {
+            Dictionary<string, int> ints = Read();
+            ints[key] = value;
+            System.IO.File.WriteAllText(FilePath, System.Text.Json.JsonSerializer.Serialize(ints));
+        }
     }
 
     /// <summary>
