@@ -12,13 +12,14 @@ public static class Program
 {
     const string Help = "commands: tap <object>|<x> <y>; drag <object> <x> <y>; touch <finger> <began|moved|ended> <x> <y>; " +
         "tilt <x> <y> <z>; press <object> <method> [arg]; type <object> <text>; slide <object> <value>; key escape; wait <seconds>; " +
-        "pause; resume; quit";
+        "pause; resume; quit; reopen <hours> [reminder]";
 
     public static int Main(string[] args)
     {
         bool android = args.Contains("--android");
         string saves = Path.GetFullPath(args.SkipWhile(a => a != "--saves").Skip(1).FirstOrDefault() ?? "saves");
         Scene.Build(saves, android);
+        Phone.Options();
         Console.WriteLine("Game started" + (android ? " as an Android phone" : "") + "; saves in " + saves + ". " + Help);
         Host.Frame();
         var seen = Shown();
@@ -71,6 +72,7 @@ public static class Program
             case "wait": Host.Wait(F(w[1])); break;
             case "pause": Host.ApplicationPause(true); Host.Frame(); break;
             case "resume": Host.ApplicationPause(false); Host.Frame(); break;
+            case "reopen": Phone.Reopen(F(w[1]), w.Length > 2 ? int.Parse(w[2]) : -1); break;
             default: Console.WriteLine(Help); break;
         }
     }
@@ -140,6 +142,7 @@ public static class Program
         shown.Add("hearts " + Scene.GetShared<LifeManager>().GetHearts());
         shown.Add("coins " + Scene.GetShared<CoinManager>().GetCoins());
         shown.Add("levels done " + BayatGames.SaveGameFree.SaveGame.Load<int>("lvl_done_cnt", 0));
+        if (TapsellPlusSDK.TapsellPlus.HostBannerShown) shown.Add("banner ad");
         return shown;
     }
 }
