@@ -22,6 +22,7 @@ public static class Program
         Phone.Options();
         Console.WriteLine("Game started" + (android ? " as an Android phone" : "") + "; saves in " + saves + ". " + Help);
         Host.Frame();
+        Host.Changes.Clear();
         var seen = Shown();
         string line;
         while ((line = Console.ReadLine()) != null && !Host.QuitRequested)
@@ -118,7 +119,7 @@ public static class Program
         {
             // An object hidden and shown again within the command has not changed.
             var toggles = Host.Changes.Where(c => c.obj == g && (c.change == "shown" || c.change == "hidden")).ToList();
-            if (toggles.Count > 0 && toggles[0].change == change && toggles[^1].change != change) continue;
+            if (toggles.Any(c => c.change == change) && (toggles[0].change != change || toggles[^1].change != change)) continue;
             bool seen = g && !IsScreen(g) && (g.transform.parent == Scene.Managers.transform || Under(g, Scene.Main.levelsContainer));
             int kind = (change + " ").IndexOf(' ');
             if (change == "sound" || seen)
