@@ -3,6 +3,8 @@
 // the phone are set by the host; nothing here talks to a device.
 using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Text.Json;
 
 namespace UnityEngine
 {
@@ -150,10 +152,10 @@ namespace UnityEngine
     /// <summary>Kept in a file in the save folder (persistentDataPath), so they outlive the app, as on a phone.</summary>
     public static class PlayerPrefs
     {
-        static string FilePath => System.IO.Path.Combine(Application.persistentDataPath, "PlayerPrefs.json");
+        static string FilePath => Path.Combine(Application.persistentDataPath, "PlayerPrefs.json");
 
-        static Dictionary<string, int> Read() => System.IO.File.Exists(FilePath)
-            ? System.Text.Json.JsonSerializer.Deserialize<Dictionary<string, int>>(System.IO.File.ReadAllText(FilePath))
+        static Dictionary<string, int> Read() => File.Exists(FilePath)
+            ? JsonSerializer.Deserialize<Dictionary<string, int>>(File.ReadAllText(FilePath))
             : new Dictionary<string, int>();
 
         public static int GetInt(string key, int defaultValue = 0) => Read().TryGetValue(key, out int v) ? v : defaultValue;
@@ -162,7 +164,7 @@ namespace UnityEngine
         {
             Dictionary<string, int> ints = Read();
             ints[key] = value;
-            System.IO.File.WriteAllText(FilePath, System.Text.Json.JsonSerializer.Serialize(ints));
+            File.WriteAllText(FilePath, JsonSerializer.Serialize(ints));
         }
     }
 
