@@ -10,10 +10,13 @@ public static class Phone
     /// <summary>The app's launches so far; each seeds Random anew, as a new run of the app on a phone does.</summary>
     static int launches = 1;
 
+    /// <summary>The start's arguments, which each launch applies again.</summary>
+    static string[] options = new string[0];
+
     /// <summary>The start's options for the phone: the ad networks have ads to give (--ads), no internet (--offline).</summary>
-    public static void Options()
+    public static void Options(string[] args)
     {
-        string[] args = Environment.GetCommandLineArgs();
+        options = args;
         TapsellPlusSDK.TapsellPlus.HostAdAvailable = Tapligh.Reward.HostAdAvailable = TaplighNative.Native.HostAdAvailable = args.Contains("--ads");
         if (args.Contains("--offline")) Application.internetReachability = NetworkReachability.NotReachable;
     }
@@ -44,7 +47,7 @@ public static class Phone
         TaplighNative.Native.HostReset();
         Scene.Build(Application.persistentDataPath, Application.platform == RuntimePlatform.Android);
         UnityEngine.Random.InitState(++launches);
-        Options();
+        Options(options);
         Host.Frame();
     }
 }

@@ -19,7 +19,7 @@ public static class Program
         bool android = args.Contains("--android");
         string saves = Path.GetFullPath(args.SkipWhile(a => a != "--saves").Skip(1).FirstOrDefault() ?? "saves");
         Scene.Build(saves, android);
-        Phone.Options();
+        Phone.Options(args);
         Console.WriteLine("Game started" + (android ? " as an Android phone" : "") + "; saves in " + saves + ". " + Help);
         Host.Frame();
         Host.Changes.Clear();

@@ -73,8 +73,7 @@ namespace UnityEngine
             {
                 case null: return null;
                 case Object o: return map.TryGetValue(o, out object m) ? m : o;
-                case Events.UnityEvent<float> e: return e.Copy(v => Map(v, map));
-                case Events.UnityEvent<string> e: return e.Copy(v => Map(v, map));
+                case Events.UnityEventBase e: return e.Copy(v => Map(v, map));
                 case Array a:
                     {
                         Array copy = (Array)a.Clone();

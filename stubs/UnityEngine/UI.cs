@@ -17,12 +17,18 @@ namespace UnityEngine.Events
         public void Invoke() { foreach (UnityAction a in listeners.ToArray()) a(); }
     }
 
+    public abstract class UnityEventBase
+    {
+        /// <summary>Instantiate's copy: the same calls, their targets mapped to the copy's.</summary>
+        internal abstract UnityEventBase Copy(Func<object, object> map);
+    }
+
     /// <summary>
     /// An event with an argument (a slider's value, a field's text) and the calls that the
     /// inspector sets on it: a target's method by name, given the event's argument or a fixed one.
     /// Instantiate points the calls at the copy's targets.
     /// </summary>
-    public class UnityEvent<T0>
+    public class UnityEvent<T0> : UnityEventBase
     {
         List<(Object target, string method, object[] args)> calls = new List<(Object, string, object[])>();
 
@@ -35,7 +41,7 @@ namespace UnityEngine.Events
                 if (target) Host.Call(target, Host.Find(target.GetType(), method), args.Length > 0 ? args : new object[] { arg0 });
         }
 
-        internal UnityEvent<T0> Copy(Func<object, object> map) =>
+        internal override UnityEventBase Copy(Func<object, object> map) =>
             new UnityEvent<T0> { calls = calls.ConvertAll(c => ((Object)map(c.target), c.method, c.args)) };
     }
 }
