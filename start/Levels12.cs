@@ -49,7 +49,9 @@ public static partial class Scene
             {
                 places[i] = Box(Child(l.gameObject, "place" + i, new Vector2(3 * i - 4.5f, 0)), 1, 1, true).gameObject.AddComponent<Level_052_place>();
                 places[i].isFull = i < 2;
-                if (i >= 2) continue;
+            }
+            for (int i = 0; i < 2; i++) // after the places, so an apple lies on top of any place
+            {
                 GameObject apple = Child(l.gameObject, "apple" + i, places[i].transform.localPosition);
                 apple.tag = "object";
                 Box(apple, 0.8f, 0.8f);

@@ -125,6 +125,9 @@ public static partial class Scene
         Main.updateIsComing = CarouselItem("updateIsComing");
 
         Fill(Managers);
+        // The carousel's handlers, as the engine's scene registers them.
+        Selector.scrollRect.onValueChanged.AddPersistentListener(Selector, "OnSliderValueChange");
+        Selector.slider.onValueChanged.AddPersistentListener(Selector, "OnSliderValueChanged");
         foreach (string name in Closed) foreach (Component c in shared.Values.Distinct()) Close(c, name);
         vote.SetActive(false);
     }

@@ -121,6 +121,9 @@ public class Levels12Tests : Play
     public void Level052()
     {
         var l = StartLevel<Level_052_manager>();
+        Host.Drag(new Vector2(-4.5f, 0), new Vector2(1.5f, 0));
+        Host.Drag(new Vector2(1.5f, 0), new Vector2(-4.5f, 0)); // two moves, both targets empty again
+        Assert.True(l.btnConfirm.interactable);
         l.OnConfirmButtonClick();
         AssertMistake();
         l = (Level_052_manager)Current;

@@ -159,6 +159,10 @@ public class Levels14Tests : Play
     public void Level088()
     {
         var l = StartLevel<Level_088_manager>();
+        Drag(Named("apple0"), l.placesToFill[0]);
+        Drag(Named("apple1"), l.placesToFill[1]);
+        Drag(Named("apple0"), Named("start0")); // three moves that leave a target empty
+        Assert.True(l.btnConfirm.interactable);
         l.OnConfirmButtonClick();
         l = Restarted<Level_088_manager>();
         for (int i = 0; i < 3; i++) Drag(Scene.Find("apple" + i).transform, l.placesToFill[i]);

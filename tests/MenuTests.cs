@@ -74,6 +74,24 @@ public class MenuTests : Play
     }
 
     [Fact]
+    public void SliderMovesTheCarouselSnapsToAnItemAndTheCounterFollowsAFingerDrag()
+    {
+        Restart(Main.levels.Take(40).Select(l => l.levelNumber).ToArray());
+        OpenAndSettle();
+        Scene.Selector.slider.value = 0.3f; // 29.4 items along
+        Host.Wait(1);
+        Assert.Equal(29 * Step, Scroll, 4);
+        Assert.Equal("30/" + (Scene.Selector.items.Length - 1), Scene.Selector.txtLevelNumber.text);
+        Host.MouseDown(Vector2.zero); Host.Frame();
+        Host.MouseMove(new Vector2(-5, 0)); Host.Frame();
+        Assert.Equal("31/" + (Scene.Selector.items.Length - 1), Scene.Selector.txtLevelNumber.text); // 30.25 items along
+        Host.MouseUp(); Host.Wait(0.5f);
+        Host.Tap(Vector2.zero);
+        Assert.Same(Main.levels[30], Current);
+        Assert.True(Current.isStarted);
+    }
+
+    [Fact]
     public void DoneLevelsComeFirstAfterRestartAndAWinSavesMarksAndOpensTheNext()
     {
         Restart("001", "003", "004", "005", "007");

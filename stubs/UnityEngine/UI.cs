@@ -1,8 +1,9 @@
 // Stand-in for the Unity engine's UI (UnityEngine.UI, UnityEngine.EventSystems, UnityEngine.Events)
-// and SceneManagement: widgets that hold their values; a slider's or field's new value raises its
-// event. Nothing is drawn. A ScrollRect follows a drag that starts on it, as Unity's does, and a
-// position left past either end springs back to that end (at once, the frame after the release;
-// Unity's elastic eases it back); the host sends the EventSystems pointer handlers.
+// and SceneManagement: widgets that hold their values; a slider's or field's new value and a
+// scroll's new position raise their event. Nothing is drawn. A ScrollRect follows a drag that starts
+// on it, as Unity's does, and a position left past either end springs back to that end (at once,
+// the frame after the release; Unity's elastic eases it back); the host sends the EventSystems
+// pointer handlers.
 using System;
 using System.Collections.Generic;
 
@@ -25,8 +26,8 @@ namespace UnityEngine.Events
 
     /// <summary>
     /// An event with an argument (a slider's value, a field's text) and the calls that the
-    /// inspector sets on it: a target's method by name, given the event's argument or a fixed one.
-    /// Instantiate points the calls at the copy's targets.
+    /// inspector sets on it: a target's method by name, given the event's argument or a fixed one
+    /// (none where the method takes none). Instantiate points the calls at the copy's targets.
     /// </summary>
     public class UnityEvent<T0> : UnityEventBase
     {
@@ -38,7 +39,11 @@ namespace UnityEngine.Events
         public void Invoke(T0 arg0)
         {
             foreach (var (target, method, args) in calls.ToArray())
-                if (target) Host.Call(target, Host.Find(target.GetType(), method), args.Length > 0 ? args : new object[] { arg0 });
+            {
+                if (!target) continue;
+                var m = Host.Find(target.GetType(), method);
+                Host.Call(target, m, m.GetParameters().Length == 0 ? null : args.Length > 0 ? args : new object[] { arg0 });
+            }
         }
 
         internal override UnityEventBase Copy(Func<object, object> map) =>
@@ -119,7 +124,14 @@ namespace UnityEngine.UI
     {
         /// <summary>The scrolled content; its width beyond this view's width is the scroll range.</summary>
         public RectTransform content;
-        public float horizontalNormalizedPosition;
+        /// <summary>Raised with the position when it changes: by a drag, the spring or code.</summary>
+        public Events.UnityEvent<Vector2> onValueChanged = new Events.UnityEvent<Vector2>();
+        float position;
+        public float horizontalNormalizedPosition
+        {
+            get => position;
+            set { if (position == value) return; position = value; onValueChanged.Invoke(new Vector2(value, 0)); }
+        }
         [NonSerialized] bool dragging;
         [NonSerialized] float lastX;
 
