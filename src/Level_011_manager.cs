@@ -70,8 +70,8 @@ public class Level_011_manager : Level {
     int soundIndex = 0;
     while(isFighting){
       soundIndex = Random.Range(0, mainLevelManager.audioManager.punch.Length);
-      randPitch = 0;
-      // Only the first two punch clips get a random pitch range.
+      randPitch = 1;
+      // Only the first two punch clips get a random pitch range; the others play at normal pitch.
       if (soundIndex == 0) {
         randPitch = Random.Range(.7f, 1.5f);
       }else if (soundIndex == 1) {

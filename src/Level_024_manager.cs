@@ -119,14 +119,19 @@ public class Level_024_manager : Level
     {
         string s = "";
 
-        // Adds a leading zero for single-digit seconds, e.g. 7.25 s shows as 07:25 in the number
-        // format.
+        // Adds a leading zero for single-digit seconds and hundredths, e.g. 7.25 s shows as 07:25
+        // and 7.05 s as 07:05 in the number format.
         if (timePassed < 10)
         {
             s = s + mainLevelManager.coinManager.getPersianNumberFormat(0);
         }
 
         s = s + mainLevelManager.coinManager.getPersianNumberFormat((int)timePassed) + ":";
+
+        if (timePassed % 1f * 100f < 10)
+        {
+            s = s + mainLevelManager.coinManager.getPersianNumberFormat(0);
+        }
 
         s = s + mainLevelManager.coinManager.getPersianNumberFormat((int)(timePassed % 1f * 100f));
 

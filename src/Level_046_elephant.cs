@@ -123,8 +123,7 @@ public class Level_046_elephant : MonoBehaviour
                     isTouch1Down = false;
                     if (isTouch2Down)
                     {
-                        moveAllowed = false;
-                        moveImmediateFlag = false;
+                        CancelMovingAndReset();
                         isTouch2Down = false;
                         transform.localPosition = firstPos;
                         transform.localScale = new Vector2(scaleX,scaleY);
@@ -180,9 +179,14 @@ public class Level_046_elephant : MonoBehaviour
                                     isTouch1Down = false;
                                     isTouch2Down = false;
                                     isElephantScaledDown = true;
-                                    moveAllowed = false;
+                                    CancelMovingAndReset();
                                     transform.localPosition = firstPos;
-                                    transform.localScale = new Vector2(scaleX / 2,scaleY / 2);
+                                    // Half size is the elephant's size from now on, when a drag
+                                    // ends and while it is dragged.
+                                    scaleX /= 2;
+                                    scaleY /= 2;
+                                    bigScale = new Vector3(scaleX * resizeScale,scaleY * resizeScale,1);
+                                    transform.localScale = new Vector2(scaleX,scaleY);
                                 }
                                     
                             }
@@ -191,18 +195,18 @@ public class Level_046_elephant : MonoBehaviour
 
                     case TouchPhase.Ended:
                         
-                        // Lifting the second finger mirrors the case where the first finger lifts.
-                        isTouch2Down = false;
-                        if (isTouch1Down)
+                        // Lifting the second finger off the elephant mirrors the case where the
+                        // first finger lifts.
+                        if (isTouch1Down && isTouch2Down)
                         {
-                            moveAllowed = false;
-                            moveImmediateFlag = false;
+                            CancelMovingAndReset();
                             isTouch1Down = false;
                             transform.localPosition = firstPos;
                             transform.localScale = new Vector2(scaleX,scaleY);
                             if (changeColliderSize)
                                 GetComponent<BoxCollider2D>().size = new Vector2(colliderFirstX,colliderFirstY);
                         }
+                        isTouch2Down = false;
                         break;
                 }
             }
@@ -222,6 +226,9 @@ public class Level_046_elephant : MonoBehaviour
                     firstTouch = touchPos;
                     moveAllowed = true;
                 }
+                // A drag whose release came while the level was paused or finished ends here.
+                else if (moveAllowed)
+                    CancelMovingAndReset();
             }
             else if (moveAllowed && Input.GetMouseButton(0))
             {
@@ -282,7 +289,7 @@ public class Level_046_elephant : MonoBehaviour
                 if (changeOrderLayer)
                     GetComponent<SpriteRenderer>().sortingOrder = orderLayer;
                 if (resizeOnDrag)
-                    transform.localScale = new Vector2(scaleX , scaleY);
+                    transform.localScale = new Vector3(scaleX, scaleY, 1);
                 if (stopAnimate)
                     GetComponent<Animator>().enabled = true;
                 if (resetPositionAfterCancel)
@@ -341,7 +348,7 @@ public class Level_046_elephant : MonoBehaviour
             if (changeOrderLayer)
                 GetComponent<SpriteRenderer>().sortingOrder = orderLayer;
             if (resizeOnDrag)
-                transform.localScale = new Vector2(scaleX, scaleY);
+                transform.localScale = new Vector3(scaleX, scaleY, 1);
             if (stopAnimate)
                 GetComponent<Animator>().enabled = true;
             if (resetPositionAfterCancel)

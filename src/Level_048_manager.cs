@@ -107,7 +107,7 @@ public class Level_048_manager : Level
         }
         // When finger 0 lifts, the remaining finger reads as index 0. Shifting slot 1 down keeps
         // its hold aligned with it.
-        if(i == 0 && touchesState[1] != ToushState.None)
+        if(i == 0 && touchesState[1] != ToushState.None && (Input.GetTouch(0).phase == TouchPhase.Ended || Input.GetTouch(0).phase == TouchPhase.Canceled))
         {
             touchesState[0] = touchesState[1];
             touchObjects[0] = touchObjects[1];

@@ -45,7 +45,7 @@ public class Level_051_manager : Level
         }
         // The final snap covers rounding and non-integer step counts.
         mark.localPosition = finalPos;
-        mark.localScale = finalScale;
+        mark.localScale = new Vector3(finalScale.x, finalScale.y, mark.localScale.z);
         yield return new WaitForSeconds(1);
         mainLevelManager.LevelFinished(true);
     }

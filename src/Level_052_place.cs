@@ -15,9 +15,9 @@ public class Level_052_place : MonoBehaviour
 
     private void OnTriggerExit2D(Collider2D other)
     {
-        if (other.tag == "object")
+        if (other.tag == "object" && other.GetComponent<Level_052_apple>().place == this)
         {
-            // Leaving any place clears the apple's target.
+            // Leaving this place clears the apple's target, unless it has a new one.
             other.GetComponent<Level_052_apple>().place = null;
         }
     }

@@ -64,12 +64,12 @@ public class Level_054_matchBox : MonoBehaviour
 
     private void OnTriggerStay2D(Collider2D collision)
     {
-        if(levelManager.isMatchLighted)
+        if(levelManager.isMatchLighted || collision.tag != "title")
         {
             return;
         }
 
-        // Update reads mCollision, so it is refreshed every frame the contact lasts.
+        // Update reads mCollision, so it is refreshed every frame the match's contact lasts.
         isInTrigger = true;
         mCollision = collision;
     }

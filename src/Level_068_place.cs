@@ -7,7 +7,7 @@ public class Level_068_place: MonoBehaviour
 
     private void OnTriggerEnter2D(Collider2D other)
     {
-        // A full slot never claims a digit, but leaving always clears the claim.
+        // A full slot never claims a digit, and leaving clears only this slot's claim.
         if (other.tag == "object" && !isFull)
         {
             other.GetComponent<Level_068_digit>().place = this;
@@ -16,7 +16,7 @@ public class Level_068_place: MonoBehaviour
     
     private void OnTriggerExit2D(Collider2D other)
     {
-        if (other.tag == "object")
+        if (other.tag == "object" && other.GetComponent<Level_068_digit>().place == this)
         {
             other.GetComponent<Level_068_digit>().place = null;
         }

@@ -6,7 +6,7 @@ public class Level_077_place : MonoBehaviour
     public int digit;
 
     /// <summary>
-    /// Claims a light only while empty. Leaving always clears the light's slot.
+    /// Claims a light only while empty. Leaving clears the light's slot if it is this one.
     /// </summary>
     private void OnTriggerEnter2D(Collider2D other)
     {
@@ -16,7 +16,7 @@ public class Level_077_place : MonoBehaviour
 
     private void OnTriggerExit2D(Collider2D other)
     {
-        if (other.tag == "object")
+        if (other.tag == "object" && other.GetComponent<Level_077_light>().place == this)
             other.GetComponent<Level_077_light>().place = null;
     }
 }

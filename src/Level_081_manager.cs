@@ -144,6 +144,7 @@ public class Level_081_manager : Level
                         rightPaste.SetActive(true);
                 }
                 isCopyPasteShowing = true;
+                isPressed = false;
             }
         }
     }

@@ -13,7 +13,7 @@ public class Level_081_place : MonoBehaviour
 
     private void OnTriggerExit2D(Collider2D other)
     {
-        if (other.tag == "object")
+        if (other.tag == "object" && other.GetComponent<Level_081_donut>().place == this)
             other.GetComponent<Level_081_donut>().place = null;
     }
 }

@@ -236,12 +236,15 @@ public class Level_082_manager : Level
         }
 
         string t = "";
-        // Seconds are padded to two places. Hundredths come from the fraction: 12.5 shows 12:50
-        // and 3.25 shows 03:25.
+        // Seconds and hundredths are padded to two places. Hundredths come from the fraction: 12.5
+        // shows 12:50, 3.25 shows 03:25 and 12.05 shows 12:05.
         if (timeRemaining < 10)
             t += 0;
 
         t += mainLevelManager.coinManager.getPersianNumberFormat((int)timeRemaining) + ":";
+
+        if ((timeRemaining % 1) * 100 < 10)
+            t += 0;
 
         t += mainLevelManager.coinManager.getPersianNumberFormat((int)((timeRemaining % 1) * 100));
 

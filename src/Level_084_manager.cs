@@ -146,6 +146,7 @@ public class Level_084_manager : Level
                     pasteButton.transform.localPosition = firstTouch + new Vector2(0, pastePosMargin);
                 }
                 isCopyPasteShowing = true;
+                isPressed = false;
             }
         }
     }

@@ -166,6 +166,8 @@ public class Level_086_manager : Level
 
     public void OnSliderValueChanged()
     {
+        if (isPunching || isPaused || isFinished)
+            return;
         // The slider value is negated, so a positive value acts like tilting left.
         CheckTiltState(-slider.value);
     }

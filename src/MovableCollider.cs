@@ -107,7 +107,8 @@ public class MovableCollider : MonoBehaviour
     // Update is called once per frame
     public virtual void Update()
     {
-        // While paused or finished, all input is ignored, including the button release.
+        // While paused or finished, all input is ignored, including the button release; the next
+        // press then ends that drag.
         if(levelManager.isPaused || levelManager.isFinished)
             return;
         if (Input.GetMouseButtonDown(0))
@@ -119,6 +120,11 @@ public class MovableCollider : MonoBehaviour
             if (this.GetComponent<Collider2D>() == col)
             {
                 OnStartTouch(mousePos);
+            }
+            // A drag whose release came while the level was paused or finished ends at the next press.
+            else if (moveAllowed)
+            {
+                OnMoveCancelled(mousePos);
             }
         }
         else if (moveAllowed && Input.GetMouseButton(0))
@@ -150,12 +156,13 @@ public class MovableCollider : MonoBehaviour
     }
 
     /// <summary>
-    /// Clears moveAllowed without calling OnMoveCancelled. Sorting order, scale, collider and
-    /// parent are not restored, and no events fire.
+    /// Clears moveAllowed and moveImmediateFlag without calling OnMoveCancelled. Sorting order,
+    /// scale, collider and parent are not restored, and no events fire.
     /// </summary>
     public void StopMoving()
     {
         moveAllowed = false;
+        moveImmediateFlag = false;
     }
     public virtual void OnStartTouch(Vector2 touchPos)
     {
@@ -240,7 +247,7 @@ public class MovableCollider : MonoBehaviour
         if(changeOrderLayer)
             GetComponent<SpriteRenderer>().sortingOrder = orderLayer;
         if(resizeOnDrag)
-            transform.localScale = new Vector2(scaleX, scaleY);
+            transform.localScale = new Vector3(scaleX, scaleY, 1);
         if(stopAnimate)
             GetComponent<Animator>().enabled = true;
         // The position is reset before reparenting. Because worldPositionStays is false, firstPos

@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -118,6 +119,10 @@ public class Levels10Tests : Play
     public void Level011()
     {
         var l = StartLevel<Level_011_manager>();
+        AudioSource[] punches = Shared<AudioManager>().punch;
+        Host.Wait(20);
+        Assert.True(punches[2].playCount > 0);
+        Assert.True(punches.Sum(p => p.playCount) >= 8); // no clip holds up the fight's sounds
         Fingers(TouchPhase.Began, 0, -0.5f, 0.5f);
         Host.Touch(1, TouchPhase.Moved, new Vector2(3, 0));
         Host.Frame();

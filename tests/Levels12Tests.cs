@@ -78,8 +78,15 @@ public class Levels12Tests : Play
     public void Level048()
     {
         var l = StartLevel<Level_048_manager>();
-        Host.Touch(0, TouchPhase.Began, At(l.markCollider));
+        Host.Touch(0, TouchPhase.Began, new Vector2(0, -3)); // grabs nothing
         Host.Touch(1, TouchPhase.Began, At(l.titleCollider));
+        Host.Frame();
+        Host.Touch(0, TouchPhase.Moved, new Vector2(0, -4));
+        Host.Frame();
+        Host.Touch(0, TouchPhase.Ended, new Vector2(0, -4));
+        Host.Frame();
+        Assert.True(l.titleHand.activeSelf); // the second finger still holds the title
+        Host.Touch(0, TouchPhase.Began, At(l.markCollider));
         Host.Frame();
         AssertWon(l);
     }
@@ -113,6 +120,16 @@ public class Levels12Tests : Play
     public void Level051()
     {
         var l = StartLevel<Level_051_manager>();
+        Host.MouseDown(At(l.mark));
+        Host.Frame();
+        Host.MouseMove(new Vector2(1, -3));
+        Host.Frame();
+        Host.ApplicationPause(true); // the finger lifts while the level is paused
+        Host.MouseUp();
+        Host.Frame();
+        Menu.OnPauseDialogCloseButtonClick();
+        Host.Drag(new Vector2(-3, 0), l.finalPos); // a drag that starts off the mark leaves it alone
+        Assert.Equal(new Vector2(1, -3), At(l.mark));
         Drag(l.mark, l.finalPos);
         AssertWon(l);
     }
@@ -121,7 +138,7 @@ public class Levels12Tests : Play
     public void Level052()
     {
         var l = StartLevel<Level_052_manager>();
-        Host.Drag(new Vector2(-4.5f, 0), new Vector2(1.5f, 0));
+        Host.Drag(new Vector2(-4.5f, 0), new Vector2(1.5f, 0), 1); // a flick: it leaves place0 as it enters place2
         Host.Drag(new Vector2(1.5f, 0), new Vector2(-4.5f, 0)); // two moves, both targets empty again
         Assert.True(l.btnConfirm.interactable);
         l.OnConfirmButtonClick();

@@ -45,6 +45,8 @@ public class Levels14Tests : Play
         AssertMistake();
         Hold(l.donut);
         Press(l.rightCopy, "OnCopyButtonClick");
+        Host.Wait(2.1f);
+        Assert.False(l.leftPaste.activeSelf); // the long press ended with the copy
         Hold(l.placeLeft);
         Press(l.leftPaste, "OnPasteButtonClick");
         AssertWon(l);
@@ -89,6 +91,8 @@ public class Levels14Tests : Play
         AssertMistake();
         Hold(l.diceRight);
         Press(l.rightCopy, "OnCopyButtonClick");
+        Host.Wait(2.1f);
+        Assert.False(l.pasteButton.activeSelf); // the long press ended with the copy
         Hold(l.screenCollider);
         Press(l.pasteButton, "OnPasteButtonClick");
         for (int i = 0; i < 3; i++)
@@ -135,6 +139,7 @@ public class Levels14Tests : Play
         Host.Acceleration(new Vector3(-1, 0, 0));
         Host.Wait(1);
         l.OnRightHitClick();
+        Press(l.slider.gameObject, "OnSliderValueChanged"); // the slider, at 0, mid-punch: the tilt still holds
         hit.OnPunchHit();
         AssertWon(l);
     }
