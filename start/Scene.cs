@@ -30,12 +30,12 @@ public static partial class Scene
     {
         "Level.levelSelecorItem", "Level.prefab", "Level.clue", "Level.solution", // set by BuildLevel on the scene's copy
     };
-    static Scene() { Setups10(); Setups11(); Setups12(); Setups13(); Setups14(); }
-    static partial void Setups10();
-    static partial void Setups11();
-    static partial void Setups12();
-    static partial void Setups13();
-    static partial void Setups14();
+    static Scene() { Setups001To021(); Setups022To041(); Setups042To061(); Setups062To080(); Setups081To099(); }
+    static partial void Setups001To021();
+    static partial void Setups022To041();
+    static partial void Setups042To061();
+    static partial void Setups062To080();
+    static partial void Setups081To099();
 
     /// <summary>The active object of that name (a copy's "(Clone)" left out), the newest first.</summary>
     public static GameObject Find(string name) =>

@@ -1,4 +1,4 @@
-// The shared managers' jobs (issue 8): hearts, coins, guide, free coin, spin wheel and the store offer.
+// The shared managers: hearts, coins, guide, free coin, spin wheel and the store offer.
 using System.Linq;
 using BayatGames.SaveGameFree;
 using TapsellPlusSDK;
@@ -39,7 +39,7 @@ public class ManagerTests : Play
 
     static bool Toasted(string text) => Host.Log.Any(s => s.Contains("Toast.makeText") && s.Contains(text));
 
-    // ---- one test per job ----
+    // ---- uses ----
 
     [Fact]
     public void MistakeCostsAKeptHeartAndTheLastOpensTheDialogThatRecoversFreeOnEarlyLevels()

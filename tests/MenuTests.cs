@@ -1,4 +1,4 @@
-// Main menu, carousel, progress and pause (issue 7), played through the start's scene.
+// Main menu, carousel, progress and pause, played through the start's scene.
 using System.Linq;
 using BayatGames.SaveGameFree;
 using TapsellPlusSDK;

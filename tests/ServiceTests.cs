@@ -1,4 +1,4 @@
-// Ads, reminders and the rating dialog (issue 9), played through the start's scene on the services' stand-ins.
+// Ads, reminders and the rating dialog, played through the start's scene on the services' stand-ins.
 using System.Linq;
 using BayatGames.SaveGameFree;
 using TapsellPlusSDK;
@@ -40,7 +40,7 @@ public class ServiceTests : Play
         Start(android: true, keepSaves: true);
     }
 
-    // ---- one test per job ----
+    // ---- uses ----
 
     [Fact]
     public void LevelStartAsksForAVideoThatRewardsAndClosesAndTheBannerGoesWithTheAdFreeFlag()
@@ -140,7 +140,7 @@ public class ServiceTests : Play
         return Host.Log.Last(l => l.StartsWith("Analytics: Vote:")).Substring("Analytics: Vote:".Length, "stage01".Length);
     }
 
-    // ---- the rules the jobs rest on ----
+    // ---- rules ----
 
     [Fact]
     public void ChoiceByPriorityTiesGoToTheLeastShownAndAFailureCostsFivePointsFadingOnePerChoice()

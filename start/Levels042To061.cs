@@ -1,10 +1,10 @@
-// What the levels of issue 12 need in the scene beyond blank placeholders: positions, colliders,
+// What levels 042 to 061 need in the scene beyond blank placeholders: positions, colliders,
 // limits and tags that their play depends on.
 using UnityEngine;
 
 public static partial class Scene
 {
-    static partial void Setups12()
+    static partial void Setups042To061()
     {
         Setups["Level_042_manager"] = l =>
         {

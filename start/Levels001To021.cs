@@ -1,11 +1,11 @@
-// What the levels of issue 10 need in the scene beyond blank placeholders: positions, colliders,
+// What levels 001 to 021 need in the scene beyond blank placeholders: positions, colliders,
 // limits and tags that their play depends on.
 using UnityEngine;
 using UnityEngine.UI;
 
 public static partial class Scene
 {
-    static partial void Setups10()
+    static partial void Setups001To021()
     {
         // Four objects and the title to drag into the box (a trigger) below them.
         Setups["Dalreza_Level_00_manager"] = l =>

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-public class Levels12Tests : Play
+public class Levels042To061Tests : Play
 {
     static void Touch(int finger, TouchPhase phase, float x, float y) => Host.Touch(finger, phase, new Vector2(x, y));
 

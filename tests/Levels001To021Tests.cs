@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-public class Levels10Tests : Play
+public class Levels001To021Tests : Play
 {
     /// <summary>One frame in which fingers 0, 1, ... are at the given x, all at height y.</summary>
     static void Fingers(TouchPhase phase, float y, params float[] xs)

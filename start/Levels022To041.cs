@@ -1,11 +1,11 @@
-// What the levels of issue 11 need in the scene beyond blank placeholders: positions, colliders,
+// What levels 022 to 041 need in the scene beyond blank placeholders: positions, colliders,
 // limits and tags that their play depends on.
 using UnityEngine;
 using UnityEngine.UI;
 
 public static partial class Scene
 {
-    static partial void Setups11()
+    static partial void Setups022To041()
     {
         // The mosquito (its collider on it, tagged for the killer) above the killer, whose trigger
         // is also the collider a tap on the killer hits.

@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-public class Levels13Tests : Play
+public class Levels062To080Tests : Play
 {
     static void Touch(int finger, TouchPhase phase, Component c) => Host.Touch(finger, phase, At(c));
 
@@ -257,6 +257,6 @@ public class Levels13Tests : Play
         for (int i = 0; i < 3; i++) { Shake(5); Host.Wait(0.6f); }
         Assert.Equal(l.dice_06, l.diceRight.sprite);
         l.OnConfirmButtonClick();
-        AssertWon(l, 2);   // the next level (081) is not this issue's
+        AssertWon(l);
     }
 }

@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-public class Levels14Tests : Play
+public class Levels081To099Tests : Play
 {
     /// <summary>A finger held on the object for a long press, as on a phone.</summary>
     static void Hold(Component c)

@@ -1,11 +1,11 @@
-// What the levels of issue 13 need in the scene beyond blank placeholders: positions, colliders,
+// What levels 062 to 080 need in the scene beyond blank placeholders: positions, colliders,
 // limits and tags that their play depends on.
 using System;
 using UnityEngine;
 
 public static partial class Scene
 {
-    static partial void Setups13()
+    static partial void Setups062To080()
     {
         Setups["Level_062_manager"] = l =>
         {

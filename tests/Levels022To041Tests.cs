@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-public class Levels11Tests : Play
+public class Levels022To041Tests : Play
 {
     /// <summary>Two fingers down at a and b, then the second moves to to.</summary>
     static void Spread(Vector2 a, Vector2 b, Vector2 to)

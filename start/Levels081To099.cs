@@ -1,4 +1,4 @@
-// What the levels of issue 14 need in the scene beyond blank placeholders: positions, colliders,
+// What levels 081 to 099 need in the scene beyond blank placeholders: positions, colliders,
 // limits and tags that their play depends on.
 using System.Linq;
 using UnityEngine;
@@ -6,7 +6,7 @@ using RTLTMPro;
 
 public static partial class Scene
 {
-    static partial void Setups14()
+    static partial void Setups081To099()
     {
         // The slot a donut or apple hovers is set by the slots' triggers, never in the scene.
         Unset.Add("Level_081_donut.place");
