@@ -203,13 +203,13 @@ public class AdManager : MonoBehaviour
         Debug.Log("vid scores, deema: " + scores[DEEMA_INDEX] + ", tapligh: " + scores[TAPLIGH_INDEX] + ", tplus: " + scores[TPLUS_INDEX]);
 
         // max score
-        int maxScore = 0;
+        int bestScore = 0;
         int selectedIndex = -1;
         for (int i = 0; i < scores.Length; i++)
         {
-            if (scores[i] > maxScore)
+            if (scores[i] > bestScore)
             {
-                maxScore = scores[i];
+                bestScore = scores[i];
                 selectedIndex = i;
             }
         }
@@ -224,7 +224,7 @@ public class AdManager : MonoBehaviour
         List<int> tmp = new List<int>();
         for (int i = 0; i < scores.Length; i++)
         {
-            if (scores[i] == maxScore)
+            if (scores[i] == bestScore)
             {
                 tmp.Add(i);
             }
@@ -247,15 +247,15 @@ public class AdManager : MonoBehaviour
         }
 
         // again classify
-        maxScore = 0;
+        bestScore = 0;
         selectedIndex = -1;
         // Uses >= so that among still-equal scores the later index wins. Because the best score is
         // reset to 0, a tied score pushed below zero by shows can no longer be selected.
         for (int i = 0; i < tmp.Count; i++)
         {
-            if (scores[tmp[i]] >= maxScore)
+            if (scores[tmp[i]] >= bestScore)
             {
-                maxScore = scores[tmp[i]];
+                bestScore = scores[tmp[i]];
                 selectedIndex = tmp[i];
             }
         }

@@ -11,15 +11,15 @@ public class Level_012_manager : Level {
   /// <summary>
   /// Squared so it can be compared with sqrMagnitude without a square root.
   /// </summary>
-  private float sqrtShakeDetectionThreshold;
-  private float timeSinceLastShake = 0;
+  private float sqrShakeDetectionThreshold;
+  private float lastShakeTime = 0;
   private bool droped = false;
   private bool isDoorOpen = false;
   private int shakedCount = 0;
   private float timePassed = 0;
 
   void Start () {
-    sqrtShakeDetectionThreshold = Mathf.Pow(shakeDetectionThreshold, 2);
+    sqrShakeDetectionThreshold = Mathf.Pow(shakeDetectionThreshold, 2);
   }
 
   void Update () {
@@ -28,16 +28,16 @@ public class Level_012_manager : Level {
     }
     Vector3 accelerationInput = Input.acceleration;
     if(isDoorOpen){
-      if (Input.acceleration.sqrMagnitude >= sqrtShakeDetectionThreshold)
+      if (Input.acceleration.sqrMagnitude >= sqrShakeDetectionThreshold)
       {
         // A gap of over one second restarts the count, so ten shakes must come in a burst. Every
         // frame above the threshold counts as one shake.
-        if(Time.unscaledTime > timeSinceLastShake + 1)
+        if(Time.unscaledTime > lastShakeTime + 1)
         {
           shakedCount = 0;
         }
         shakedCount++;
-        timeSinceLastShake = Time.unscaledTime;
+        lastShakeTime = Time.unscaledTime;
         mainLevelManager.audioManager.PlaySound(mainLevelManager.audioManager.mouseClickSFX);
         if(shakedCount == 10){
           droped = true;

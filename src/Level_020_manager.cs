@@ -11,8 +11,8 @@ public class Level_020_manager : Level
     public Animator appleTreeAnimator;
 
     bool isShaked;
-    float sqrtShakeDetectionThreshold;
-    float timeSinceLastShake;
+    float sqrShakeDetectionThreshold;
+    float lastShakeTime;
     int shakedCount;
     int answer;
 
@@ -20,7 +20,7 @@ public class Level_020_manager : Level
     void Start()
     {
         // Squared so it can be compared with sqrMagnitude directly.
-        sqrtShakeDetectionThreshold = Mathf.Pow(shakeDetectionThreshold, 2);
+        sqrShakeDetectionThreshold = Mathf.Pow(shakeDetectionThreshold, 2);
     }
 
     // Update is called once per frame
@@ -35,14 +35,14 @@ public class Level_020_manager : Level
                 // Each frame at or above the threshold counts once, and a gap of more than 1
                 // unscaled second restarts the count. Ten such frames are needed, e.g. about a
                 // sixth of a second of steady shaking at 60 fps.
-                if (Input.acceleration.sqrMagnitude >= sqrtShakeDetectionThreshold)
+                if (Input.acceleration.sqrMagnitude >= sqrShakeDetectionThreshold)
                 {
-                    if (Time.unscaledTime > timeSinceLastShake + 1f)
+                    if (Time.unscaledTime > lastShakeTime + 1f)
                     {
                         shakedCount = 0;
                     }
                     shakedCount++;
-                    timeSinceLastShake = Time.unscaledTime;
+                    lastShakeTime = Time.unscaledTime;
                     if (shakedCount == 10)
                     {
                         isShaked = true;

@@ -163,18 +163,18 @@ public class Level_046_elephant : MonoBehaviour
                                 firstDistance = currentDistance;
                             }
                             currentDistance -= firstDistance;
-                            // dir is the relative shrink. For example, a baseline of 2 and a
+                            // scaleChange is the relative shrink. For example, a baseline of 2 and a
                             // current spread of 1.2 give -0.4, so the scale becomes 0.6 of the
                             // start scale. A zero baseline with zero spread gives NaN, which fails
                             // the range check and leaves the scale alone.
-                            float dir = currentDistance / firstDistance;
-                            if(dir >= -1 && dir <= 0)
+                            float scaleChange = currentDistance / firstDistance;
+                            if(scaleChange >= -1 && scaleChange <= 0)
                             {
-                                transform.localScale = new Vector2(scaleX + dir * scaleX,scaleY + dir*scaleY);
+                                transform.localScale = new Vector2(scaleX + scaleChange * scaleX,scaleY + scaleChange*scaleY);
                                 // Past a 30% shrink the pinch completes. The elephant jumps from
                                 // that point (for example 0.65) to exactly half size at its start
                                 // position.
-                                if (dir < -0.3f)
+                                if (scaleChange < -0.3f)
                                 {
                                     isTouch1Down = false;
                                     isTouch2Down = false;

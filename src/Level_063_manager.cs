@@ -9,8 +9,8 @@ public class Level_063_manager : Level
     public Animator bottle;
     public float shakeDetectionThreshold;
     private bool isShaked = false;
-    private float sqrtShakeDetectionThreshold;
-    private float timeSinceLastShake;
+    private float sqrShakeDetectionThreshold;
+    private float lastShakeTime;
     private int shakedCount;
 
     private bool isBabyHeld;
@@ -20,7 +20,7 @@ public class Level_063_manager : Level
     private void Start()
     {
         // Squared once so Update can compare against sqrMagnitude: a threshold of 2 gives 4.
-        sqrtShakeDetectionThreshold = Mathf.Pow(shakeDetectionThreshold, 2);
+        sqrShakeDetectionThreshold = Mathf.Pow(shakeDetectionThreshold, 2);
     }
     private void Update()
     {
@@ -61,14 +61,14 @@ public class Level_063_manager : Level
 
             var dir = Input.acceleration;
 
-            if (dir.sqrMagnitude >= sqrtShakeDetectionThreshold)
+            if (dir.sqrMagnitude >= sqrShakeDetectionThreshold)
             {
                 // A gap of more than 1 s unscaled since the last strong reading starts a new
                 // count. Every frame above threshold adds one.
-                if (Time.unscaledTime > timeSinceLastShake + 1)
+                if (Time.unscaledTime > lastShakeTime + 1)
                     shakedCount = 0;
                 shakedCount++;
-                timeSinceLastShake = Time.unscaledTime;
+                lastShakeTime = Time.unscaledTime;
 
                 //play shake sound
                 mainLevelManager.audioManager.PlaySound(mainLevelManager.audioManager.mouseClickSFX);

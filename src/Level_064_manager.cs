@@ -133,14 +133,14 @@ public class Level_064_manager : Level
         // A time of 2.5 gives "2." and then 250 % 100 = 50, so "2.50". A time of 4 gives 0
         // hundredths, padded to "4.00".
         string r = ((int)time) + ".";
-        int milisecond = (int)(time * 100);
-        milisecond %= 100;
-        if (milisecond < 10)
+        int hundredths = (int)(time * 100);
+        hundredths %= 100;
+        if (hundredths < 10)
         {
             r += "0";
         }
 
-        r += milisecond;
+        r += hundredths;
         txtTimer.text = r;
     }
 

@@ -26,10 +26,10 @@ public class Level_073_manager : Level
 
         if (!isTilted)
         {
-            Vector3 rotation = Input.acceleration;
+            Vector3 acceleration = Input.acceleration;
             // Tilt counts while acceleration y is between tiltThreshold and 1.1. Any frame outside
             // that range resets the timer.
-            if (rotation.y >= tiltThreshold && rotation.y <= 1.1f)
+            if (acceleration.y >= tiltThreshold && acceleration.y <= 1.1f)
             {
                 TiltPhone();
                 // The phone must stay tilted without a break for timeForSleep seconds, 2 s by

@@ -17,8 +17,8 @@ public class Level_075_manager : Level
     public float shakeDetectionThreshold;
     public float explosionDelayTime = 0.3f;
 
-    private float sqrtShakeDetectionThreshold;
-    private float timeSinceLastShake;
+    private float sqrShakeDetectionThreshold;
+    private float lastShakeTime;
     private bool isDoorHeld;
     private bool isShowingError;
     private int shakedCount = 0;
@@ -28,7 +28,7 @@ public class Level_075_manager : Level
     {
         // Squared once so Update can compare it to sqrMagnitude without a square root. A threshold
         // of 2 becomes 4.
-        sqrtShakeDetectionThreshold = Mathf.Pow(shakeDetectionThreshold, 2.0f);
+        sqrShakeDetectionThreshold = Mathf.Pow(shakeDetectionThreshold, 2.0f);
     }
 
     // Update is called once per frame
@@ -55,16 +55,16 @@ public class Level_075_manager : Level
 
         Vector3 acceleration = Input.acceleration;
 
-        if (acceleration.sqrMagnitude >= sqrtShakeDetectionThreshold)
+        if (acceleration.sqrMagnitude >= sqrShakeDetectionThreshold)
         {
             // A gap of more than one second since the last shake starts the count over.
-            if (Time.unscaledTime > timeSinceLastShake + 1f)
+            if (Time.unscaledTime > lastShakeTime + 1f)
             {
                 shakedCount = 0;
             }
 
             shakedCount++;
-            timeSinceLastShake = Time.unscaledTime;
+            lastShakeTime = Time.unscaledTime;
             mainLevelManager.audioManager.PlaySound(mainLevelManager.audioManager.mouseClickSFX);
 
             // This checks for equality, so the outcome fires once per burst. Further shakes in the

@@ -15,16 +15,16 @@ public class Level_077_manager : Level
     /// </summary>
     void CheckPlacesState()
     {
-        bool isFull = true;
+        bool isAllFull = true;
         foreach (Level_077_place p in places)
         {
             // isFull, not digit, tells an empty slot apart, because a cleared slot also reads
             // digit 0.
             if (!p.isFull)
-                isFull = false;
+                isAllFull = false;
         }
 
-        if (isFull)
+        if (isAllFull)
         {
             if(places[0].digit == 0 && places[1].digit == 1 && places[2].digit == 2)
             {

@@ -17,8 +17,8 @@ public class Level_080_manager : Level
     public Sprite dice_05;
     public Sprite dice_06;
 
-    private float sqrtShakeDetectionThreshold;
-    private float timeSinceLastShake;
+    private float sqrShakeDetectionThreshold;
+    private float lastShakeTime;
     private bool isDiceMoved;
     private bool isBothSix;
     private bool isShowingError;
@@ -31,7 +31,7 @@ public class Level_080_manager : Level
     {
         diceLeft.GetComponent<MovableCollider>().OnStartMoveEvent = OnDiceMoved;
         // Squared for comparison with sqrMagnitude. The default of 2.0 becomes 4.0.
-        sqrtShakeDetectionThreshold = Mathf.Pow(shakeDetectionThreshold, 2.0f);
+        sqrShakeDetectionThreshold = Mathf.Pow(shakeDetectionThreshold, 2.0f);
     }
 
     // Update is called once per frame
@@ -43,16 +43,16 @@ public class Level_080_manager : Level
 
         Vector3 acceleration = Input.acceleration;
 
-        if (acceleration.sqrMagnitude >= sqrtShakeDetectionThreshold)
+        if (acceleration.sqrMagnitude >= sqrShakeDetectionThreshold)
         {
             // Shakes more than one second apart restart the count.
-            if (Time.unscaledTime > timeSinceLastShake + 1f)
+            if (Time.unscaledTime > lastShakeTime + 1f)
             {
                 shakedCount = 0;
             }
 
             shakedCount++;
-            timeSinceLastShake = Time.unscaledTime;
+            lastShakeTime = Time.unscaledTime;
             mainLevelManager.audioManager.PlaySound(mainLevelManager.audioManager.mouseClickSFX);
 
             if (shakedCount == neededShakeCount)

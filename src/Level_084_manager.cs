@@ -19,10 +19,10 @@ public class Level_084_manager : Level
     public GameObject rightCopy;
     public GameObject pasteButton;
 
-    private float sqrtShakeDetectionThreshold;
+    private float sqrShakeDetectionThreshold;
     public float shakeDetectionThreshold = 2f;
     public float shakeAnimTime = 0.5f;
-    private float timeSinceLastShake;
+    private float lastShakeTime;
     public int neededShakeCount = 5;
     private bool isBothSix;
     private bool isShowingError;
@@ -44,7 +44,7 @@ public class Level_084_manager : Level
     {
         // The squared threshold is compared against sqrMagnitude, which avoids a square root each
         // frame; the default 2 becomes 4.
-        sqrtShakeDetectionThreshold = Mathf.Pow(shakeDetectionThreshold, 2);
+        sqrShakeDetectionThreshold = Mathf.Pow(shakeDetectionThreshold, 2);
     }
 
     void Update()
@@ -59,15 +59,15 @@ public class Level_084_manager : Level
             return;
 
         var acc = Input.acceleration;
-        if (Input.acceleration.sqrMagnitude >= sqrtShakeDetectionThreshold)
+        if (Input.acceleration.sqrMagnitude >= sqrShakeDetectionThreshold)
 
         {
             // A gap of more than one second between shake frames restarts the count, so
             // neededShakeCount frames must come in quick succession.
-            if (Time.unscaledTime > timeSinceLastShake + 1)
+            if (Time.unscaledTime > lastShakeTime + 1)
                 shakedCount = 0;
             shakedCount++;
-            timeSinceLastShake = Time.unscaledTime;
+            lastShakeTime = Time.unscaledTime;
             this.mainLevelManager.audioManager.PlaySound(this.mainLevelManager.audioManager.mouseClickSFX);
             // This is an exact match, and ShakeDices clears the count, so one burst triggers a
             // single shake.

@@ -176,13 +176,13 @@ public class LifeManager : MonoBehaviour
             mainMenuManager.mainLevelManager.levels[mainMenuManager.mainLevelManager.current_level].ContinueLevel();
     }
 
-    IEnumerator AnimateLifeRecover(int pre, int added)
+    IEnumerator AnimateLifeRecover(int oldLife, int newLife)
     {
         for (int i = 0; i < hearts.Length; i++)
         {
             // Only hearts between the old and new counts animate, one per delay. Going from 0 to 3
             // fills 0, 1 and 2.
-            if (i >= pre && i < added && i < GetHearts())
+            if (i >= oldLife && i < newLife && i < GetHearts())
             {
                 mainMenuManager.mainLevelManager.audioManager.PlaySound(mainMenuManager.mainLevelManager.audioManager.heartFill);
                 hearts[i].SetTrigger("add");

@@ -88,15 +88,15 @@ public class MainLevelManager : MonoBehaviour
                 j++;
             }
         }
-        bool isFirstLockedLevelSet = true;
+        bool isOpenLevelPending = true;
         for (int i = 0; i < levels.Length; i++)
         {
             if (levels[i].levelSelecorItem.levelState == LevelSelectorItem.LevelState.Locked)
             {
-                if (isFirstLockedLevelSet)
+                if (isOpenLevelPending)
                 {
                     levels[i].levelSelecorItem.levelState = LevelSelectorItem.LevelState.Open;
-                    isFirstLockedLevelSet = false;
+                    isOpenLevelPending = false;
                     // current_level is an index into the sorted array, not a level number. It
                     // equals the number of Done levels placed before it.
                     current_level = j;
@@ -175,8 +175,8 @@ public class MainLevelManager : MonoBehaviour
     {
         // This is true when the level was already saved as done, so the counter below counts first
         // completions only.
-        bool firstTime = SaveGame.Load<bool>("lvl" + levels[current_level].levelNumber, false);
-        if (!firstTime) {
+        bool wasDoneBefore = SaveGame.Load<bool>("lvl" + levels[current_level].levelNumber, false);
+        if (!wasDoneBefore) {
             SaveGame.Save<bool>("lvl" + levels[current_level].levelNumber, true);
             int count = SaveGame.Load<int>("lvl_done_cnt", 0) + 1;
             SaveGame.Save<int>("lvl_done_cnt", count);
@@ -187,7 +187,7 @@ public class MainLevelManager : MonoBehaviour
                                                     "10levelGift");
             }
         }
-        analyticsManager.LevelFinished(levels[current_level].levelNumber, !firstTime);
+        analyticsManager.LevelFinished(levels[current_level].levelNumber, !wasDoneBefore);
         Destroy(levels[current_level].gameObject);
         clueButton.SetActive(false);
         freeCoinManager.inGameFreeCoin.SetActive(false);
@@ -197,7 +197,7 @@ public class MainLevelManager : MonoBehaviour
         if (current_level + 1 < levels.Length)
         {
             current_level++;
-            StartCoroutine(levelSelectorManager.AnimateAndLoadNextLevel(!firstTime));
+            StartCoroutine(levelSelectorManager.AnimateAndLoadNextLevel(!wasDoneBefore));
         }
         else
         {
