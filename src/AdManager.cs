@@ -221,24 +221,24 @@ public class AdManager : MonoBehaviour
         }
 
         // there are same scores!
-        List<int> tmp = new List<int>();
+        List<int> tiedIndexes = new List<int>();
         for (int i = 0; i < scores.Length; i++)
         {
             if (scores[i] == bestScore)
             {
-                tmp.Add(i);
+                tiedIndexes.Add(i);
             }
         }
 
         // Ties are broken by subtracting how often each network was shown, spreading shows across
         // equally ranked networks. Example: two networks at 2001 with 3 and 1 shows become 1998
         // and 2000, so the second one wins.
-        if (tmp.Count > 1)
+        if (tiedIndexes.Count > 1)
         {
             // minus showed count
-            for (int i = 0; i < tmp.Count; i++)
+            for (int i = 0; i < tiedIndexes.Count; i++)
             {
-                scores[tmp[i]] -= adNetworkVideoShowed[tmp[i]];
+                scores[tiedIndexes[i]] -= adNetworkVideoShowed[tiedIndexes[i]];
             }
 
             Debug.Log("more than one option");
@@ -251,12 +251,12 @@ public class AdManager : MonoBehaviour
         selectedIndex = -1;
         // Uses >= so that among still-equal scores the later index wins. Because the best score is
         // reset to 0, a tied score pushed below zero by shows can no longer be selected.
-        for (int i = 0; i < tmp.Count; i++)
+        for (int i = 0; i < tiedIndexes.Count; i++)
         {
-            if (scores[tmp[i]] >= bestScore)
+            if (scores[tiedIndexes[i]] >= bestScore)
             {
-                bestScore = scores[tmp[i]];
-                selectedIndex = tmp[i];
+                bestScore = scores[tiedIndexes[i]];
+                selectedIndex = tiedIndexes[i];
             }
         }
 

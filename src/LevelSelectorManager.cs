@@ -101,40 +101,40 @@ public class LevelSelectorManager : MonoBehaviour
     {
         for (int i = 0; i < items.Length; i++)
         {
-            LevelSelectorItem s = items[i];
+            LevelSelectorItem item = items[i];
 
-            if (s.levelState == LevelSelectorItem.LevelState.Open)
+            if (item.levelState == LevelSelectorItem.LevelState.Open)
             {
-                if (s.levelPlay)
+                if (item.levelPlay)
                 {
-                    s.levelPlay.SetActive(true);
+                    item.levelPlay.SetActive(true);
                 }
-                if (s.levelLock)
-                    s.levelLock.gameObject.SetActive(false);
-                if (s.levelTick)
-                    s.levelTick.SetActive(false);
+                if (item.levelLock)
+                    item.levelLock.gameObject.SetActive(false);
+                if (item.levelTick)
+                    item.levelTick.SetActive(false);
             }
-            else if (s.levelState == LevelSelectorItem.LevelState.Locked)
+            else if (item.levelState == LevelSelectorItem.LevelState.Locked)
             {
-                if (s.levelPlay)
+                if (item.levelPlay)
                 {
-                    s.levelPlay.SetActive(false);
+                    item.levelPlay.SetActive(false);
                 }
-                if (s.levelLock)
-                    s.levelLock.gameObject.SetActive(true);
-                if (s.levelTick)
-                    s.levelTick.SetActive(false);
+                if (item.levelLock)
+                    item.levelLock.gameObject.SetActive(true);
+                if (item.levelTick)
+                    item.levelTick.SetActive(false);
             }
-            else if (s.levelState == LevelSelectorItem.LevelState.Done)
+            else if (item.levelState == LevelSelectorItem.LevelState.Done)
             {
-                if (s.levelPlay)
+                if (item.levelPlay)
                 {
-                    s.levelPlay.SetActive(false);
+                    item.levelPlay.SetActive(false);
                 }
-                if (s.levelLock)
-                    s.levelLock.gameObject.SetActive(false);
-                if (s.levelTick)
-                    s.levelTick.SetActive(true);
+                if (item.levelLock)
+                    item.levelLock.gameObject.SetActive(false);
+                if (item.levelTick)
+                    item.levelTick.SetActive(true);
             }
         }
     }
@@ -193,10 +193,10 @@ public class LevelSelectorManager : MonoBehaviour
 
             // Only the five items around the centre are tested, the same window that
             // OnSliderValueChange scales. Centred on 10 this is 8..12, and at 0 it is 0..4.
-            int j = (int)(Mathf.Clamp(scrollRect.horizontalNormalizedPosition, 0, 1) / scrollStep);
-            j = j - 2;
-            j = Mathf.Clamp(j, 0, items.Length - 1);
-            int i1 = Mathf.Clamp(j + 4, 0, items.Length - 1);
+            int firstIndex = (int)(Mathf.Clamp(scrollRect.horizontalNormalizedPosition, 0, 1) / scrollStep);
+            firstIndex = firstIndex - 2;
+            firstIndex = Mathf.Clamp(firstIndex, 0, items.Length - 1);
+            int lastIndex = Mathf.Clamp(firstIndex + 4, 0, items.Length - 1);
             isTouchOnScroll = false;
 
             foreach (Collider2D col in cols)
@@ -223,7 +223,7 @@ public class LevelSelectorManager : MonoBehaviour
                 }
                 else
                 {
-                    for (int i = j; i <= i1; i++)
+                    for (int i = firstIndex; i <= lastIndex; i++)
                         if (col == itemsCollider[i])
                         {
                             itemClickedDown = itemsCollider[i];
@@ -392,51 +392,51 @@ public class LevelSelectorManager : MonoBehaviour
     /// </summary>
     public void OnSliderValueChange(Vector2 pos)
     {
-        float a = Mathf.Clamp(scrollRect.horizontalNormalizedPosition, 0, 1);
+        float scrollPos = Mathf.Clamp(scrollRect.horizontalNormalizedPosition, 0, 1);
 
-        int c = (int)(a / scrollStep);
+        int centerIndex = (int)(scrollPos / scrollStep);
         // The centre index is rounded to the nearest item, with ties going up, as in
         // SetScrollIndex.
-        if ((a - (c * scrollStep)) >= (((c + 1) * scrollStep) - a))
+        if ((scrollPos - (centerIndex * scrollStep)) >= (((centerIndex + 1) * scrollStep) - scrollPos))
         {
-            c++;
+            centerIndex++;
         }
 
-        int j = c - 2;
-        j = Mathf.Clamp(j, 0, items.Length - 1);
-        int i1 = Mathf.Clamp(j + 4, 0, items.Length - 1);
+        int firstIndex = centerIndex - 2;
+        firstIndex = Mathf.Clamp(firstIndex, 0, items.Length - 1);
+        int lastIndex = Mathf.Clamp(firstIndex + 4, 0, items.Length - 1);
 
-        bool b = false;
-        Color cl = txtLevelNumber.color;
+        bool labelShown = false;
+        Color labelColor = txtLevelNumber.color;
         // The last item is left out of the total. With 11 items, centring index 3 shows "4/10".
-        txtLevelNumber.text = (c + 1) + "/" + (items.Length - 1);
-        for (int i = j; i <= i1; i++)
+        txtLevelNumber.text = (centerIndex + 1) + "/" + (items.Length - 1);
+        for (int i = firstIndex; i <= lastIndex; i++)
         {
             // Scale is 1 at the centre and drops linearly with normalized distance, clamped to
             // 0.2..1.
-            float scale = 1 - Mathf.Abs(a - (i * scrollStep)) * scaleDownValue;
+            float scale = 1 - Mathf.Abs(scrollPos - (i * scrollStep)) * scaleDownValue;
             scale = Mathf.Clamp(scale, .2f, 1);
             items[i].transform.localScale = new Vector3(scale, scale, 1);
             // Smaller items move toward sideItemsMinY. At scale 0.2, y is 0.8 * sideItemsMinY.
             items[i].transform.localPosition = new Vector2(items[i].transform.localPosition.x, (1 - scale) * sideItemsMinY);
 
             // The label fades in over the 0.1 of scale above minScaleToShowNumber. With 0.9, a
-            // scale of 0.95 gives alpha 0.5. The flag b stops a farther item from zeroing it
+            // scale of 0.95 gives alpha 0.5. The flag labelShown stops a farther item from zeroing it
             // afterwards.
             if (scale > minScaleToShowNumber)
             {
-                b = true;
-                cl.a = (scale - minScaleToShowNumber) * 10;
+                labelShown = true;
+                labelColor.a = (scale - minScaleToShowNumber) * 10;
             }
-            else if (!b)
-                cl.a = 0;
+            else if (!labelShown)
+                labelColor.a = 0;
         }
 
         // The last item never shows its number.
-        if (c == items.Length - 1)
-            cl.a = 0;
+        if (centerIndex == items.Length - 1)
+            labelColor.a = 0;
 
-        txtLevelNumber.color = cl;
+        txtLevelNumber.color = labelColor;
     }
 
     private void SetRectSize(RectTransform rect, float newWidth, float newHeight)
@@ -470,10 +470,10 @@ public class LevelSelectorManager : MonoBehaviour
 
         // Width scales with aspect relative to 0.5625 (9/16). 1080x1920 gives 950, and 1080x2340
         // gives about 780.
-        float a = (float)Screen.width / (float)Screen.height;
-        a /= 0.5625f;
-        a *= sliderActualWidth;
-        SetRectSize(sliderRect, a, sliderRect.rect.size.y);
+        float sliderWidth = (float)Screen.width / (float)Screen.height;
+        sliderWidth /= 0.5625f;
+        sliderWidth *= sliderActualWidth;
+        SetRectSize(sliderRect, sliderWidth, sliderRect.rect.size.y);
 
         // The fill is matched to the mask's current size.
         SetRectSize(sliderFill, sliderFillMask.rect.width, sliderFillMask.rect.height);

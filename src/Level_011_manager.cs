@@ -47,9 +47,9 @@ public class Level_011_manager : Level {
     weAreFriend.SetActive(true);
     // Cuts off punches still playing, since the sound loop won't start another once isFighting is
     // false.
-    foreach (AudioSource a in mainLevelManager.audioManager.punch)
+    foreach (AudioSource sound in mainLevelManager.audioManager.punch)
     {
-        a.Stop();
+        sound.Stop();
     }
     StartCoroutine(finishLevel());
   }
@@ -88,12 +88,12 @@ public class Level_011_manager : Level {
   }
 
   void OnDisable() {
-    foreach (AudioSource a in mainLevelManager.audioManager.punch)
+    foreach (AudioSource sound in mainLevelManager.audioManager.punch)
     {
         // The check skips audio sources already destroyed when the level is torn down.
-        if (a)
+        if (sound)
         {
-            a.Stop();
+            sound.Stop();
         }
     }
   }

@@ -30,9 +30,9 @@ public class Level_021_manager : Level
         {
             mainLevelManager.Show_error(Vector2.zero);
             clicked = 0;
-            foreach (GameObject c in boxes)
+            foreach (GameObject box in boxes)
             {
-                c.SetActive(true);
+                box.SetActive(true);
             }
         }
     }

@@ -117,25 +117,25 @@ public class Level_024_manager : Level
 
     void UpdateTimer()
     {
-        string s = "";
+        string timerText = "";
 
         // Adds a leading zero for single-digit seconds and hundredths, e.g. 7.25 s shows as 07:25
         // and 7.05 s as 07:05 in the number format.
         if (timePassed < 10)
         {
-            s = s + mainLevelManager.coinManager.getPersianNumberFormat(0);
+            timerText = timerText + mainLevelManager.coinManager.getPersianNumberFormat(0);
         }
 
-        s = s + mainLevelManager.coinManager.getPersianNumberFormat((int)timePassed) + ":";
+        timerText = timerText + mainLevelManager.coinManager.getPersianNumberFormat((int)timePassed) + ":";
 
         if (timePassed % 1f * 100f < 10)
         {
-            s = s + mainLevelManager.coinManager.getPersianNumberFormat(0);
+            timerText = timerText + mainLevelManager.coinManager.getPersianNumberFormat(0);
         }
 
-        s = s + mainLevelManager.coinManager.getPersianNumberFormat((int)(timePassed % 1f * 100f));
+        timerText = timerText + mainLevelManager.coinManager.getPersianNumberFormat((int)(timePassed % 1f * 100f));
 
-        txtTimer.text = s;
+        txtTimer.text = timerText;
         // The circle refills every 8 seconds, e.g. 12 s gives 4/8 = 0.5.
         timerCircle.fillAmount = (timePassed % 8) / 8;
     }

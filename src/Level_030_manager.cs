@@ -16,9 +16,9 @@ public class Level_030_manager : Level
         // gives -0.55 / 0.9 * 5.5 ≈ -3.36, and full tilt gives about -6.11.
         if(acc.x < -0.1)
         {
-            float val = Mathf.Clamp(acc.x, -1, -0.1f);
-            val /= 0.9f;
-            objectsInScene.transform.localPosition = new Vector2(val * 5.5f, 0);
+            float tilt = Mathf.Clamp(acc.x, -1, -0.1f);
+            tilt /= 0.9f;
+            objectsInScene.transform.localPosition = new Vector2(tilt * 5.5f, 0);
         } 
         else
         {

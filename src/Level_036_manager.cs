@@ -18,9 +18,9 @@ public class Level_036_manager : Level
         {
             // Maps 0.1–0.7 onto 0–1 and moves the canvas down by up to 9 units. For example, acc.y
             // 0.4 gives 0.5, which is -4.5.
-            float val = Mathf.Clamp(acc.y, 0, 0.7f) - 0.1f;
-            val /= 0.6f;
-            canvas.localPosition = new Vector2(0, -val * 9f);
+            float tilt = Mathf.Clamp(acc.y, 0, 0.7f) - 0.1f;
+            tilt /= 0.6f;
+            canvas.localPosition = new Vector2(0, -tilt * 9f);
             // Once set, isTilted stays true even after the phone is levelled.
             if(acc.y >= 0.7f)
                 isTilted = true;

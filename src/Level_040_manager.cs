@@ -124,9 +124,9 @@ public class Level_040_manager : Level
         {
             // Frame-rate independent drop at lightDropSpeed units per second, ending once the bulb
             // reaches lightFinalPosY.
-            float tempP = lightBulb.localPosition.y - (lightDropSpeed * Time.deltaTime);
-            lightBulb.localPosition = new Vector2(lightFirstPos.x, tempP);
-            if (tempP <= lightFinalPosY)
+            float newPosY = lightBulb.localPosition.y - (lightDropSpeed * Time.deltaTime);
+            lightBulb.localPosition = new Vector2(lightFirstPos.x, newPosY);
+            if (newPosY <= lightFinalPosY)
             {
                 isLightDroping = false;
                 StartCoroutine(LevelFinished());

@@ -27,16 +27,16 @@ public class Level_052_manager : Level
 
     public void OnConfirmButtonClick()
     {
-        bool answer = true;
+        bool allPlacesFull = true;
         foreach (Level_052_place place in placesToFill)
         {
             if (!place.isFull)
-                answer = false;
+                allPlacesFull = false;
         }
         // Any move count other than two fails here with the hint shown.
         if (moveCnt == 2)
         {
-            if (answer)
+            if (allPlacesFull)
                 mainLevelManager.LevelFinished(false, ShowAnswerReason());
             else
                 mainLevelManager.Show_error(Vector2.zero,ResetLevel());

@@ -132,16 +132,16 @@ public class Level_064_manager : Level
     {
         // A time of 2.5 gives "2." and then 250 % 100 = 50, so "2.50". A time of 4 gives 0
         // hundredths, padded to "4.00".
-        string r = ((int)time) + ".";
+        string timerText = ((int)time) + ".";
         int hundredths = (int)(time * 100);
         hundredths %= 100;
         if (hundredths < 10)
         {
-            r += "0";
+            timerText += "0";
         }
 
-        r += hundredths;
-        txtTimer.text = r;
+        timerText += hundredths;
+        txtTimer.text = timerText;
     }
 
     private void ShowError(Vector2 touchPos)

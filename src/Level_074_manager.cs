@@ -86,19 +86,19 @@ public class Level_074_manager : Level
             if (isBigCirclePressed)
 
             {
-                bool r = false;
+                bool isBigCircleTouched = false;
                 for (int i = 0; i < Input.touchCount; i++)
                 {
                     Touch touch = Input.GetTouch(i);
                     var touch1Pos = (Vector2)Camera.main.ScreenToWorldPoint(touch.position);
                     if (bigCircleCollider == Physics2D.OverlapPoint(touch1Pos))
                     {
-                        r = true;
+                        isBigCircleTouched = true;
                         break;
                     }
                 }
 
-                if (!r)
+                if (!isBigCircleTouched)
                 {
                     isBigCirclePressed = false;
                     pressCloser.SetActive(false);
@@ -109,13 +109,13 @@ public class Level_074_manager : Level
             {
                 // The dot must stay held while another finger picks a colour. If no touch is on it
                 // this frame, everything resets.
-                bool yes = false;
+                bool isDotTouched = false;
                 for (int i = 0; i < Input.touchCount; i++)
                 {
                     Touch touch = Input.GetTouch(i);
                     var touch1Pos = (Vector2)Camera.main.ScreenToWorldPoint(touch.position);
                     if (centerDotCollider == Physics2D.OverlapPoint(touch1Pos))
-                        yes = true;
+                        isDotTouched = true;
                     // A colour counts only on the frame its touch begins, so sliding onto an
                     // option does nothing.
                     if (touch.phase == TouchPhase.Began)
@@ -173,7 +173,7 @@ public class Level_074_manager : Level
                     }
                 }
 
-                if (!yes)
+                if (!isDotTouched)
                 {
                     // Letting go of the dot throws away the chosen colour. The next press picks a
                     // new one.

@@ -151,8 +151,8 @@ public class Level_082_manager : Level
 
         // Cases 0 and 1 are right arrows, 2 and 3 are left. Arrow colour does not affect the
         // expected direction.
-        int result = Random.Range(0, 4);
-        switch (result)
+        int arrowIndex = Random.Range(0, 4);
+        switch (arrowIndex)
         {
             case 0:
                 greenArrowRight.SetActive(true);
@@ -170,11 +170,11 @@ public class Level_082_manager : Level
 
         // The "according" title means swipe the way the arrow points. The "opposite" title means
         // the reverse.
-        int r = Random.Range(0, 2);
-        if(r == 0)
+        int titleIndex = Random.Range(0, 2);
+        if(titleIndex == 0)
         {
             accordingTitle.SetActive(true);
-            if (result == 0 || result == 1)
+            if (arrowIndex == 0 || arrowIndex == 1)
             {
                 shouldSwipeRight = true;
             }
@@ -186,7 +186,7 @@ public class Level_082_manager : Level
         else
         {
             oppositeTitle.SetActive(true);
-            if (result == 0 || result == 1)
+            if (arrowIndex == 0 || arrowIndex == 1)
             {
                 shouldSwipeRight = false;
             }

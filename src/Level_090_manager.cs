@@ -26,7 +26,7 @@ public class Level_090_manager : Level
         {
             return;
         }
-        bool isTouch = false;
+        bool isEmptyHoleHeld = false;
         // holeIndex is the empty hole. Mathf.Abs(holeIndex - 1) flips 0 and 1 to get the mole's
         // hole, so exactly two holes are assumed.
         int holeIndex = 0;
@@ -56,7 +56,7 @@ public class Level_090_manager : Level
 
                         case TouchPhase.Moved:
                         case TouchPhase.Stationary:
-                            isTouch = true;
+                            isEmptyHoleHeld = true;
                             break;
                     }
                 }
@@ -70,7 +70,7 @@ public class Level_090_manager : Level
                 {
                     if (colliderMole[Mathf.Abs(holeIndex-1)] == Physics2D.OverlapPoint(touchPos))
                     {
-                        if (isTouch)
+                        if (isEmptyHoleHeld)
                         {
                             mole_animator[Mathf.Abs(holeIndex - 1)].SetTrigger("kicked");
                             isFinished = true;

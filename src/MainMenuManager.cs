@@ -216,15 +216,15 @@ public class MainMenuManager : MonoBehaviour
     System.Collections.IEnumerator AnimateMosquito(bool isDead)
     {
         Vector2 firstPos = mosquitoFly.transform.localPosition;
-        float sp = mosquitoMoveSpeed;
+        float speed = mosquitoMoveSpeed;
         if (isDead)
         {
-            sp = mosquitoFallSpeed;
+            speed = mosquitoFallSpeed;
         }
 
         // A fractional speed stops short of the target by the leftover part of a step, and a speed
         // below 1 makes no step at all.
-        for (int i = 1; i <= sp; i++)
+        for (int i = 1; i <= speed; i++)
         {
             mosquitoFly.transform.localPosition = new Vector2(firstPos.x + (i * xPart), firstPos.y + (i * yPart));
             yield return new WaitForSeconds(0.02f);
