@@ -74,11 +74,10 @@ public class LevelSelectorManager : MonoBehaviour
         // The viewport is exactly two items wide.
         SetRectSize(rt, itemsWidth * 2, rt.rect.size.y);
 
-        float c = items.Length;
         // This rescales by item count so that the shrink per neighbouring item stays near
         // scaleDownValue / scaleValueForItemsCount. With 35/60 and 61 items it gives 35.58, and
         // 35.58 * (1/60) ≈ 0.59 per item.
-        scaleDownValue = (scaleDownValue / scaleValueForItemsCount) * c;
+        scaleDownValue = (scaleDownValue / scaleValueForItemsCount) * items.Length;
 
         FixSliderSize();
 
@@ -470,7 +469,7 @@ public class LevelSelectorManager : MonoBehaviour
 
         // Width scales with aspect relative to 0.5625 (9/16). 1080x1920 gives 950, and 1080x2340
         // gives about 780.
-        float sliderWidth = (float)Screen.width / (float)Screen.height;
+        float sliderWidth = (float)Screen.width / Screen.height;
         sliderWidth /= 0.5625f;
         sliderWidth *= sliderActualWidth;
         SetRectSize(sliderRect, sliderWidth, sliderRect.rect.size.y);

@@ -26,7 +26,6 @@ public class Level_012_manager : Level {
     if(isPaused || isFinished || droped){
       return;
     }
-    Vector3 accelerationInput = Input.acceleration;
     if(isDoorOpen){
       if (Input.acceleration.sqrMagnitude >= sqrShakeDetectionThreshold)
       {
@@ -46,7 +45,7 @@ public class Level_012_manager : Level {
         }
       }
     }else{
-      float value = accelerationInput.y;
+      float value = Input.acceleration.y;
       // Maps tilt y from 0.2..1 to 0..1; for example, y 0.84 gives 0.8, a door angle of 88
       // degrees.
       if(value >= 0.2f){

@@ -31,7 +31,6 @@ public class Level_020_manager : Level
 
         if (!isShaked)
         {
-            Vector3 accel = Input.acceleration;
                 // Each frame at or above the threshold counts once, and a gap of more than 1
                 // unscaled second restarts the count. Ten such frames are needed, e.g. about a
                 // sixth of a second of steady shaking at 60 fps.

@@ -27,7 +27,7 @@ public class Level_036_manager : Level
         } 
         else
         {
-            canvas.transform.localPosition = new Vector2(0, 0);
+            canvas.localPosition = new Vector2(0, 0);
         }
     }
 

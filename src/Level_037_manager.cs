@@ -51,9 +51,7 @@ public class Level_037_manager : Level
     /// </summary>
     private IEnumerator CloseApplication()
     {
-        float waitTime = 2f;
-
-        yield return new WaitForSeconds(waitTime);
+        yield return new WaitForSeconds(2f);
 
         appWindow.SetActive(false);
         mainLevelManager.LevelFinished(false, ShowAnswerReason());

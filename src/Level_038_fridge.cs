@@ -64,7 +64,7 @@ public class Level_038_fridge : MonoBehaviour
             yield return new WaitForSeconds(0.02f);
         }
 
-        elephantText.gameObject.SetActive(false);
+        elephantText.SetActive(false);
         levelManager.mainLevelManager.LevelFinished(true);
     }
 }

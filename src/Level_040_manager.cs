@@ -41,7 +41,7 @@ public class Level_040_manager : Level
 
     private void Start()
     {
-        lightFirstPos = lightBulb.transform.localPosition;
+        lightFirstPos = lightBulb.localPosition;
     }
 
     /// <summary>

@@ -130,7 +130,7 @@ public class Level_049_manager : Level
                 // Slides at 5 units per second until its local x passes 6.
                 distancePassed += 5 * Time.deltaTime;
                 littlePrice.localPosition = new Vector2(littlePriceFirstPos.x + distancePassed,littlePriceFirstPos.y);
-                if (littlePrice.transform.localPosition.x > 6)
+                if (littlePrice.localPosition.x > 6)
                 {
                     isAnimatingCut = false;
                     // If the exact amount was paid before the cut finished, the level completes

@@ -57,7 +57,7 @@ public class Level_060_egg : MovableCollider
 
                         if (moveAllowed && canMove)
                         {
-                            if ((!haveMoveThreshold || moveImmediateFlag || Vector2.Distance(touchPos1, firstTouch) >= moveThreshold))
+                            if (!haveMoveThreshold || moveImmediateFlag || Vector2.Distance(touchPos1, firstTouch) >= moveThreshold)
                             {
                                 if (!moveImmediateFlag)
                                 {

@@ -10,9 +10,6 @@ public class Level_067_manager : Level
     public Collider2D grave;
     public Collider2D coffin;
     public GameObject home;
-    /// <summary>
-    /// No lower bound, so repeated presses can take the count below zero.
-    /// </summary>
     public GameObject NooooRight;
     public GameObject NooooLeft;
 

@@ -134,7 +134,7 @@ public class Level_072_manager : Level
                                 // moves each side 1 unit.
                                 leftCurtain.localPosition =
                                     new Vector2(leftFirstPos.x - curDistance / 2, leftFirstPos.y);
-                                rightCurtain.transform.localPosition =
+                                rightCurtain.localPosition =
                                     new Vector2(rightFirstPos.x + curDistance / 2, rightFirstPos.y);
                                 // Past openDistance the curtains jump to their final positions,
                                 // and the touches are released so the pinch stops.

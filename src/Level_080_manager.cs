@@ -2,12 +2,11 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
+/// <summary>
+/// Shaking rolls the dice. Winning needs both dice on six and the left die dragged at least once.
+/// </summary>
 public class Level_080_manager : Level
 {
-    /// <summary>
-    /// Shaking rolls the dice. Winning needs both dice on six and the left die dragged at least
-    /// once.
-    /// </summary>
     public float shakeDetectionThreshold = 2.0f;
     public float shakeAnimTime = 0.5f;
     public SpriteRenderer diceLeft;

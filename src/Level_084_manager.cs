@@ -58,7 +58,6 @@ public class Level_084_manager : Level
         if (isCopyPasteShowing)
             return;
 
-        var acc = Input.acceleration;
         if (Input.acceleration.sqrMagnitude >= sqrShakeDetectionThreshold)
 
         {

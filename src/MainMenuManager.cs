@@ -333,7 +333,7 @@ public class MainMenuManager : MonoBehaviour
         // The level instance is only hidden here; the next StartLevel destroys it.
         levelsContainer.SetActive(false);
         mainLevelManager.clueButton.SetActive(false);
-        levelSelectorManager.GetComponent<LevelSelectorManager>().RefreshItemsState();
+        levelSelectorManager.RefreshItemsState();
         levelSelectorManager.gameObject.SetActive(true);
         menuState = MenuState.levelSelection;
     }

@@ -272,13 +272,13 @@ public class MovableCollider : MonoBehaviour
             if (this.GetComponent<Collider2D>() == col)
             {
                 OnErrorEvent?.Invoke();
-                levelManager.mainLevelManager.Show_error((Vector2) (errorPositionOnObject? this.transform.localPosition: Vector3.zero), OnErrorFinishedEvent);
+                levelManager.mainLevelManager.Show_error(errorPositionOnObject? this.transform.localPosition: Vector3.zero, OnErrorFinishedEvent);
             }
         }
         else if (showErrorOnMove && moveImmediateFlag)
         {
             OnErrorEvent?.Invoke();
-            levelManager.mainLevelManager.Show_error((Vector2) (errorPositionOnObject? this.transform.localPosition: Vector3.zero), OnErrorFinishedEvent);
+            levelManager.mainLevelManager.Show_error(errorPositionOnObject? this.transform.localPosition: Vector3.zero, OnErrorFinishedEvent);
         }
 
         // Flags are cleared only after the error handlers run, so OnMoveCancelledEvent subscribers

@@ -74,7 +74,6 @@ public class NotificationManager : MonoBehaviour
             {
                 shouldPushNotifcation = true;
                 int coins = coinManager.GetCoins();
-                int hearts = lifeManager.GetHearts();
                 if (coins < 90)
                 {
                     notification.Text = "سلام، بزن اینجا تا ۵۰ سکه و ۵ قلب هدیه بگیری و بتونی بازی رو ادامه بدی.";
@@ -114,9 +113,9 @@ public class NotificationManager : MonoBehaviour
 
             // The same object is sent twice, at 23 and 47 hours. The returned ids go to
             // PlayerPrefs for CancelNotification.
-            notification.FireTime = System.DateTime.Now.AddHours(23);
+            notification.FireTime = DateTime.Now.AddHours(23);
             PlayerPrefs.SetInt("reminderNotifID_01", AndroidNotificationCenter.SendNotification(notification, "reminder"));
-            notification.FireTime = System.DateTime.Now.AddHours(47);
+            notification.FireTime = DateTime.Now.AddHours(47);
             PlayerPrefs.SetInt("reminderNotifID_02", AndroidNotificationCenter.SendNotification(notification, "reminder"));
             
             // Saved only when a reminder is sent. Otherwise the previous code stays valid.
