@@ -52,12 +52,12 @@ public class AskForVote : MonoBehaviour
         // Holding the button lets the player drag across the stars as well as tap them.
         if (Input.GetMouseButtonDown(0))
         {
-            Vector2 touchPos = (Vector2) Camera.main.ScreenToWorldPoint(Input.mousePosition);
+            Vector2 touchPos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
             CheckUserTouch(touchPos);
         }
         else if (Input.GetMouseButton(0))
         {
-            Vector2 touchPos = (Vector2) Camera.main.ScreenToWorldPoint(Input.mousePosition);
+            Vector2 touchPos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
             CheckUserTouch(touchPos);
         }
     }

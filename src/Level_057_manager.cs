@@ -33,7 +33,7 @@ public class Level_057_manager : Level
             tiltingTime = 0;
         }
 
-        Vector2 touchPos = (Vector2)Camera.main.ScreenToWorldPoint(Input.mousePosition);
+        Vector2 touchPos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
 
         if (Input.GetMouseButtonDown(0)) 
         {

@@ -32,7 +32,7 @@ public class Level_063_manager : Level
         if(!isShaked && !babyShaked)
         {
             
-            Vector2 touchPos = (Vector2)Camera.main.ScreenToWorldPoint(Input.mousePosition);
+            Vector2 touchPos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
 
             if (Input.GetMouseButtonDown(0))
             {

@@ -88,13 +88,13 @@ public class Level_083_manager : Level
                             // pinchScaleSpeed. Example: base 2 and now 1.6 gives -0.2, divided by
                             // 4 gives -0.05. That is a 5% shrink for this frame, applied again on
                             // every moved frame.
-                            float v = distance / firstDistance;
+                            float scaleChange = distance / firstDistance;
 
-                            v /= pinchScaleSpeed;
-                            if (v >= -1f && v <= 0)
+                            scaleChange /= pinchScaleSpeed;
+                            if (scaleChange >= -1f && scaleChange <= 0)
                             {
-                                scaleX += v * scaleX;
-                                scaleY += v * scaleY;
+                                scaleX += scaleChange * scaleX;
+                                scaleY += scaleChange * scaleY;
                                 view.localScale = new Vector2(scaleX, scaleY);
 
                                 Debug.Log(scaleX);

@@ -113,7 +113,7 @@ public class MovableCollider : MonoBehaviour
             return;
         if (Input.GetMouseButtonDown(0))
         {
-            Vector2 mousePos = (Vector2) Camera.main.ScreenToWorldPoint(Input.mousePosition);
+            Vector2 mousePos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
             var col = Physics2D.OverlapPoint(mousePos);
             // OverlapPoint returns a single collider, so a press over overlapping objects starts a
             // drag on only one of them.
@@ -148,7 +148,7 @@ public class MovableCollider : MonoBehaviour
         }
         else if (Input.GetMouseButtonUp(0))
         {
-            Vector2 mousePos = (Vector2) Camera.main.ScreenToWorldPoint(Input.mousePosition);
+            Vector2 mousePos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
           // A release cancels only a drag that began on this object.
           if(moveAllowed)
                 OnMoveCancelled(mousePos);

@@ -154,8 +154,6 @@ public class NotificationManager : MonoBehaviour
 
         if (notificationIntentData != null)
         {
-            var id = notificationIntentData.Id;
-            var channel = notificationIntentData.Channel;
             var notification = notificationIntentData.Notification;
             String gift = notification.IntentData;
             Debug.Log(gift);

@@ -11,7 +11,7 @@ public class PlayClickSound : MonoBehaviour
             for (int i = 0; i < Input.touchCount; i++)
             {
                 Touch touch = Input.GetTouch(i);
-                Vector2 touchPos = (Vector2)Camera.main.ScreenToWorldPoint(touch.position);
+                Vector2 touchPos = Camera.main.ScreenToWorldPoint(touch.position);
                 TouchPhase phase = touch.phase;
                 if (phase == TouchPhase.Began)
                 {
@@ -27,7 +27,7 @@ public class PlayClickSound : MonoBehaviour
 
             if (Input.GetMouseButtonDown(0))
             {
-                Vector2 touchPos = (Vector2)Camera.main.ScreenToWorldPoint(Input.mousePosition);
+                Vector2 touchPos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
                 CheckAndPlayClickSound(touchPos);
             }
         }
