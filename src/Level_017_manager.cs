@@ -182,13 +182,13 @@ public class Level_017_manager : Level
     {
         if (isOnMother)
         {
-            Vector2 tempPos = motherFirstPos;
-            tempPos.y = touchPos.y;
-            tempPos.y = Mathf.Clamp(tempPos.y, motherFirstPos.y, motherFirstPos.y + 0.6f);
+            Vector2 handPos = motherFirstPos;
+            handPos.y = touchPos.y;
+            handPos.y = Mathf.Clamp(handPos.y, motherFirstPos.y, motherFirstPos.y + 0.6f);
 
-            motherHand.transform.localPosition = tempPos;
+            motherHand.transform.localPosition = handPos;
 
-            if (tempPos.y == motherFirstPos.y + 0.6f)
+            if (handPos.y == motherFirstPos.y + 0.6f)
             {
                 isMotherSaved = true;
             }
@@ -199,13 +199,13 @@ public class Level_017_manager : Level
         }
         else if (!isOnMother)
         {
-            Vector2 tempPos2 = wifeFirstPos;
-            tempPos2.y = touchPos.y;
-            tempPos2.y = Mathf.Clamp(tempPos2.y, wifeFirstPos.y, wifeFirstPos.y + 0.6f);
+            Vector2 handPos = wifeFirstPos;
+            handPos.y = touchPos.y;
+            handPos.y = Mathf.Clamp(handPos.y, wifeFirstPos.y, wifeFirstPos.y + 0.6f);
 
-            wifeHand.transform.localPosition = tempPos2;
+            wifeHand.transform.localPosition = handPos;
 
-            if (tempPos2.y == wifeFirstPos.y + 0.6f)
+            if (handPos.y == wifeFirstPos.y + 0.6f)
             {
                 isWifeSaved = true;
             }

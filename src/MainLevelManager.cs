@@ -77,14 +77,14 @@ public class MainLevelManager : MonoBehaviour
             }
         }
 
-        Level[] tempLevels = new Level[levels.Length];
+        Level[] sortedLevels = new Level[levels.Length];
 
         int j = 0;
         for (int i = 0; i < levels.Length; i++)
         {
             if (levels[i].levelSelecorItem.levelState == LevelSelectorItem.LevelState.Done)
             {
-                tempLevels[j] = levels[i];
+                sortedLevels[j] = levels[i];
                 j++;
             }
         }
@@ -101,7 +101,7 @@ public class MainLevelManager : MonoBehaviour
                     // equals the number of Done levels placed before it.
                     current_level = j;
                 }
-                tempLevels[j] = levels[i];
+                sortedLevels[j] = levels[i];
                 j++;
             }
         }
@@ -109,7 +109,7 @@ public class MainLevelManager : MonoBehaviour
         // levels now holds the Done levels, then the one Open level, then the rest Locked, and
         // each group keeps its inspector order. Example: Done, Locked, Done, Locked becomes items
         // 0, 2, 1, 3, with current_level 2.
-        levels = tempLevels;
+        levels = sortedLevels;
 
         if(current_level == -1)
         {
