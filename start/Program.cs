@@ -121,9 +121,9 @@ public static class Program
             var toggles = Host.Changes.Where(c => c.obj == g && (c.change == "shown" || c.change == "hidden")).ToList();
             if (toggles.Any(c => c.change == change) && (toggles[0].change != change || toggles[^1].change != change)) continue;
             bool seen = g && !IsScreen(g) && (g.transform.parent == Scene.Managers.transform || Under(g, Scene.Main.levelsContainer));
-            int kind = (change + " ").IndexOf(' ');
+            int kindEnd = (change + " ").IndexOf(' ');
             if (change == "sound" || seen)
-                Console.WriteLine("  " + change.Substring(0, kind) + ": " + g.name.Replace("(Clone)", "") + change.Substring(kind));
+                Console.WriteLine("  " + change.Substring(0, kindEnd) + ": " + g.name.Replace("(Clone)", "") + change.Substring(kindEnd));
         }
         Host.Changes.Clear();
     }

@@ -299,7 +299,7 @@ public static partial class Scene
         if (type == typeof(GameObject)) return go;
         if (type == typeof(AudioSource)) return Sound(go);
         if (type == typeof(Collider2D)) return Box(go, 1, 1);
-        return (Object)go.GetComponent(type) ?? go.AddComponent(type);
+        return go.GetComponent(type) ?? go.AddComponent(type);
     }
 
     static Component FindInTree(GameObject go, Type type)

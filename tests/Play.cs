@@ -2,7 +2,6 @@
 // player would.
 using System;
 using System.IO;
-using System.Linq;
 using BayatGames.SaveGameFree;
 using UnityEngine;
 using Xunit;

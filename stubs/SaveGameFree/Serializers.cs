@@ -17,7 +17,7 @@ namespace BayatGames.SaveGameFree.Serializers
         {
             using (var writer = new BinaryWriter(stream))
             {
-                switch ((object)obj)
+                switch (obj)
                 {
                     case bool b: writer.Write('b'); writer.Write(b); break;
                     case int i: writer.Write('i'); writer.Write(i); break;

@@ -18,12 +18,12 @@ namespace UnityEngine
         public static implicit operator bool(Object o) => Alive(o);
         public static bool operator ==(Object a, Object b)
         {
-            bool la = Alive(a), lb = Alive(b);
-            if (!la || !lb) return la == lb;
+            bool aliveA = Alive(a), aliveB = Alive(b);
+            if (!aliveA || !aliveB) return aliveA == aliveB;
             return ReferenceEquals(a, b);
         }
         public static bool operator !=(Object a, Object b) => !(a == b);
-        public override bool Equals(object o) => o is Object ob ? this == ob : false;
+        public override bool Equals(object o) => o is Object ob && this == ob;
         public override int GetHashCode() => System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this);
         public override string ToString() => name;
 
