@@ -257,6 +257,6 @@ public class Levels062To080Tests : Play
         for (int i = 0; i < 3; i++) { Shake(5); Host.Wait(0.6f); }
         Assert.Equal(l.dice_06, l.diceRight.sprite);
         l.OnConfirmButtonClick();
-        AssertWon(l);
+        AssertWon(l, 2);
     }
 }
